@@ -1,0 +1,28 @@
+using UnityEngine;
+
+/// <SUMMARY>
+///     EnemyState_Shell
+/// </SUMMARY>
+public class EnemyState_Shell : EL_FSMState<ENEMY_STATE, EnemyController>
+{
+/// <SUMMARY>
+///     MonoBehaviourから呼ばれるコールバック
+/// </SUMMARY>
+    public override void Enter()
+    {
+    }
+
+/// <SUMMARY>
+///     MonoBehaviourから呼ばれるコールバック
+/// </SUMMARY>
+    public override void Update()
+    {
+    }
+
+/// <SUMMARY>
+///     MonoBehaviourから呼ばれるコールバック
+/// </SUMMARY>
+    public override void Exit()
+    {
+    }
+}

@@ -1,0 +1,87 @@
+using UnityEngine;
+
+/// <summary>
+/// Touch slider holding a value in [0,1]; the component's enabled flag doubles as the sampling
+/// state, so Update runs only while a drag is active.
+/// </summary>
+public class UI_Slider : MonoBehaviour {
+	
+	//---------------------------------------------------------------------------
+	// Override Parameter
+	//---------------------------------------------------------------------------
+	public	ELEZ_Gauge	Gauge;
+	public	Transform	Slider;
+	//---------------------------------------------------------------------------
+	// Work Parameter
+	//---------------------------------------------------------------------------
+	public	float		GetValue () { return mValue; }
+	public	void		SetValue ( float iValue ) {
+							mValue = Mathf.Clamp( iValue, 0.0f, 1.0f );
+							UpdateStatus();
+						}
+	
+	
+	public	void		StartSampling ( bool iIsAbsolute ) {
+							if ( IsSampling() == true ) return;
+							EL_InputManager.Touch mTouch = new EL_InputManager.Touch();
+							if ( EL_InputManager.GetTouch( ref mTouch ) == false ) return;
+							if ( iIsAbsolute == true ) {
+								Vector2 mResolution = UI_Manager.BASED_RESOLUTION;
+								float mPosition = (mTouch.position.x - Screen.width*0.5f) * (Screen.width/mResolution.x);
+								// Converts the touch to a gauge fraction; out-of-range results are
+								// clamped by SetValue.
+								mSamplingValue = (mPosition - (transform.position.x + Gauge.GetStart().x))/Gauge.GetLength(1.0f);
+								SetValue(mSamplingValue);
+							}
+							else {
+								// Relative mode keeps the current value, so the drag moves it by
+								// the finger's offset only.
+								mSamplingValue = mValue;
+							}
+							mSamplingPoint = mTouch.position;
+							enabled		= true;
+						}
+
+	public	bool		IsSampling () { return enabled; }
+	
+	
+	//-------------------------------------------------------------------
+	void	Awake () {
+				mValue			= 0.0f;
+				mSamplingPoint	= Vector2.zero;
+				mSamplingValue	= mValue;
+				UpdateStatus();
+				// Disabled until StartSampling so Update does not read touches before a drag
+				// begins.
+				enabled			= false;
+			}
+	
+	void	Update () {
+				EL_InputManager.Touch mTouch = new EL_InputManager.Touch();
+				if ( EL_InputManager.GetTouch ( ref mTouch ) == false ) {
+					// Touch released: stop sampling by disabling this component.
+					enabled = false;
+					return;
+				}
+				if ( mTouch.phase != TouchPhase.Moved  && mTouch.phase != TouchPhase.Stationary ) return;
+				
+				float	mLocation		= mTouch.position.x - mSamplingPoint.x;
+				// Offset is measured from the start point, not the previous frame, so it does not
+				// accumulate drift.
+				float	mSubValue		= mLocation/Gauge.GetLength(1.0f);
+				SetValue ( Mathf.Clamp ( mSamplingValue + mSubValue, 0.0f, 1.0f ) );
+			}
+
+	//-------------------------------------------------------------------	
+	void	UpdateStatus() {
+				Gauge.SetValue ( mValue );
+				Vector3	mSliderPosition = Slider.localPosition;
+				// Knob follows the gauge's end, so the gauge must be updated first.
+				mSliderPosition.x	= Gauge.GetEnd().x;
+				Slider.localPosition	= mSliderPosition;
+			}
+	
+	float		mValue;
+	Vector2		mSamplingPoint;
+	float		mSamplingValue;
+}
