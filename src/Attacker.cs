@@ -75,7 +75,7 @@ public class Attacker : MonoBehaviour
 
 
 		EL_InputManager.Touch aTouch = new EL_InputManager.Touch();
-		if( EL_InputManager.GetTouch( ref aTouch ) ) {
+		if( EL_InputManager.GetTouch( out aTouch ) ) {
 			// タッチ位置にアイコンがなかったらば攻撃開始い！
 			if( !UI_Manager.IsBetweenUI( aTouch.position ) ) {
 				if( Attack( aTouch.position ) ) {

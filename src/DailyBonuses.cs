@@ -160,7 +160,7 @@ public class DailyBonuses : EL_XMLImportSingleton< DailyBonuses >
 			// one.
 			sLastBonusDate = lNow;
 
-			GameData.Save();
+			GameData.Save( false );
 		}
 	}
 

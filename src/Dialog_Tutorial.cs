@@ -79,7 +79,7 @@ public class Dialog_Tutorial : ELEZ_Menu
 		if ( mSeconds >= TAP_WAIT_SECONDS )
 		{
 			// タッチ処理
-			if ( EL_InputManager.GetTouch( ref lTouch ) )
+			if ( EL_InputManager.GetTouch( out lTouch ) )
 			{
 				// Closing needs a Began followed by an Ended while open; a release without a fresh
 				// press is ignored, and any frame with no touch clears the press.

@@ -147,7 +147,7 @@ public class DragonController : MonoBehaviour
 		EL_InputManager.Touch aTouch = default(EL_InputManager.Touch);
 		// Motion follows the touch only while a press is firing; on release the end flag waits for
 		// fire000 to finish before going back to idling.
-		if((this.m_IsAattacking == true) && (EL_InputManager.GetTouch(ref aTouch) == true))
+		if((this.m_IsAattacking == true) && (EL_InputManager.GetTouch(out aTouch) == true))
 		{
 			if(aTouch.phase == TouchPhase.Began)
 			{

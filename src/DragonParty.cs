@@ -145,7 +145,7 @@ public class DragonParty : EL_Singleton<DragonParty>
 
 		// タッチ
 		EL_InputManager.Touch aTouch = default(EL_InputManager.Touch);
-		if((EL_InputManager.GetTouch(ref aTouch) == true) && (aTouch.phase == TouchPhase.Began))
+		if((EL_InputManager.GetTouch(out aTouch) == true) && (aTouch.phase == TouchPhase.Began))
 		{
 			Activate(aTouch.position);
 		}

@@ -143,9 +143,9 @@ public class EnemyController : MonoBehaviour
     {
         // Returns true only when an attack was made, and the Attack state resets its timer only
         // then; other types never attack.
-        if( m_EnemyType == Enemy.TYPE.NORMAL )
+        if( m_EnemyType == Enemy.TYPE.SOLDIER )
         {
-            // A NORMAL enemy hits the tower directly with no projectile.
+            // A SOLDIER enemy hits the tower directly with no projectile.
             BattleManager.AddHitPoint( -m_Attack );
             return true;
         }

@@ -53,9 +53,9 @@ public class EnemyState_Walk : EL_FSMState<ENEMY_STATE, EnemyController>
         m_This.position = tPosition;
 
         // 攻撃ステートへ
-        if( m_Type == Enemy.TYPE.NORMAL )
+        if( m_Type == Enemy.TYPE.SOLDIER )
         {
-            // NORMAL enemies stop at melee range and are listed as near the tower; CANNON enemies
+            // SOLDIER enemies stop at melee range and are listed as near the tower; CANNON enemies
             // stop at 5.5 units and are not listed.
             if(tRemainingDistance < 1.3f)
             {

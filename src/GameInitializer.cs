@@ -72,6 +72,7 @@ public class GameInitializer : EL_Singleton<GameInitializer>
 
         // シーンを変更
         SceneManager.RequestScene(TargetScene,false);
+        UI_Manager.SetQuitDialogEnable(true);   // 終了ダイアログを有効化
 
         //
         // ゲーム初期化が完了したらこの初期化プロセスは不要なので

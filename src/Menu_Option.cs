@@ -85,6 +85,12 @@ public class Menu_Option : ELEZ_Menu
 			}
 		}
 
+		if (iButton.name == "Debug")
+		{
+			GameDebug.BootDebugMenu(this.gameObject);
+			return;
+		}
+
 		base.OnButtonPressed(iButton);
 	}
 

@@ -4,7 +4,7 @@ using UnityEngine;
 /// <summary>
 /// 解像度調整クラス
 /// </summary>
-public class ResolutionAdjustment : MonoBehaviour
+public class ResolutionAdjustment : MonoBehaviour, UI_IBase
 {
     public enum AdjustType
     {
@@ -35,7 +35,7 @@ public class ResolutionAdjustment : MonoBehaviour
     /// 解像度調整処理
     /// </summary>
     /// <param name="iScaleWidth">表示幅倍率</param>
-    void OnResolutionAdjustment( float iScaleWidth )
+    public void OnResolutionAdjustment( float iScaleWidth )
     {
         //直前と値が変わらない場合
         if( iScaleWidth == mCurrentScaleWidth ) return ;

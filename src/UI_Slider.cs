@@ -24,7 +24,7 @@ public class UI_Slider : MonoBehaviour {
 	public	void		StartSampling ( bool iIsAbsolute ) {
 							if ( IsSampling() == true ) return;
 							EL_InputManager.Touch mTouch = new EL_InputManager.Touch();
-							if ( EL_InputManager.GetTouch( ref mTouch ) == false ) return;
+							if ( EL_InputManager.GetTouch( out mTouch ) == false ) return;
 							if ( iIsAbsolute == true ) {
 								Vector2 mResolution = UI_Manager.BASED_RESOLUTION;
 								float mPosition = (mTouch.position.x - Screen.width*0.5f) * (Screen.width/mResolution.x);
@@ -58,7 +58,7 @@ public class UI_Slider : MonoBehaviour {
 	
 	void	Update () {
 				EL_InputManager.Touch mTouch = new EL_InputManager.Touch();
-				if ( EL_InputManager.GetTouch ( ref mTouch ) == false ) {
+				if ( EL_InputManager.GetTouch ( out mTouch ) == false ) {
 					// Touch released: stop sampling by disabling this component.
 					enabled = false;
 					return;

@@ -3,28 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 
 
-//シーンの定義
-namespace Game
-{
-	public enum Scene
-	{
-		/// <summary>
-		/// NONE is -1, so TITLE through BATTLE are 0 to 2. GetValues still yields NONE and MAX as
-		/// well.
-		/// </summary>
-		NONE	= -1,
-		
-		TITLE,
-		BRIEFING,
-		BATTLE,
-		
-		MAX,
-	}
-}
-
-
-
-
 /*
  * @class	SceneManager
  * @brief	シーンの進行を制御するクラス
@@ -79,7 +57,7 @@ public class SceneManager : EL_Singleton<SceneManager>
 	}
 	
 	//指定シーンへの遷移リクエスト
-	public static bool RequestScene( Game.Scene iScene, bool iIsReload )
+	public static bool RequestScene( Game.Scene iScene, bool iIsReload = false )
 	{
 		//現在シーンを発行しているならば無視
 		if( IsChangeScene() == true ) return false;

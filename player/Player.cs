@@ -1,0 +1,146 @@
+// The start: a console host that does Unity's part. It loads the boot prefab, runs frames at a fixed step
+// and takes typed commands from standard input (see README).
+using System;
+using System.Globalization;
+using System.Linq;
+using UnityEngine;
+
+public static class Player
+{
+	public const float STEP = 1.0f / 30.0f;
+
+	public static void Boot()
+	{
+		GameObject aBoot = (GameObject)Resources.Load("GameInitializer", typeof(GameObject));
+		UnityEngine.Object.Instantiate(aBoot);
+	}
+
+	public static void Wait(float iSeconds)
+	{
+		for (float t = 0; t < iSeconds - 0.0001f && !Host.IsQuit; t += STEP) Host.Frame(STEP);
+	}
+
+	public static void Press(float iX, float iY)
+	{
+		Host.SetMouse(new Vector3(iX, iY, 0));
+		Host.SetMouseButton(true);
+		Host.Frame(STEP);
+	}
+
+	public static void Move(float iX, float iY)
+	{
+		Host.SetMouse(new Vector3(iX, iY, 0));
+		Host.Frame(STEP);
+	}
+
+	public static void Release()
+	{
+		Host.SetMouseButton(false);
+		Host.Frame(STEP);
+	}
+
+	public static void Tap(float iX, float iY)
+	{
+		Press(iX, iY);
+		Release();
+	}
+
+	// The visible UI buttons: objects on the UI layer under a booted menu, with a button that is not hidden.
+	public static GameObject[] Buttons()
+	{
+		return Host.Objects().Where(o => o.activeInHierarchy && o.layer == (int)Game.Layer.UI
+			&& o.GetComponent<ELEZ_ButtonAction>() != null && !IsHidden(o) && Menu(o) != null && Menu(o).IsBoot()).ToArray();
+	}
+
+	static bool IsHidden(GameObject iObject)
+	{
+		UIButton aButton = iObject.GetComponent<UIButton>();
+		Collider aCollider = iObject.GetComponent<Collider>();
+		return (aButton != null && aButton.IsHidden()) || aCollider == null || !aCollider.enabled;
+	}
+
+	static ELEZ_Menu Menu(GameObject iObject)
+	{
+		for (Transform t = iObject.transform; t != null; t = t.parent)
+		{
+			ELEZ_Menu aMenu = t.GetComponent<ELEZ_Menu>();
+			if (aMenu != null) return aMenu;
+		}
+		return null;
+	}
+
+	// The screen point of a UI object, seen through the UI camera.
+	public static Vector2 ScreenPoint(GameObject iObject)
+	{
+		Vector3 v = UIManager.instance.rayCamera.WorldToViewportPoint(iObject.transform.position);
+		return new Vector2(v.x * Screen.width, v.y * Screen.height);
+	}
+
+	public static bool TapButton(string iName)
+	{
+		GameObject aButton = Buttons().FirstOrDefault(o => o.name == iName);
+		if (aButton == null) return false;
+		Vector2 p = ScreenPoint(aButton);
+		Tap(p.x, p.y);
+		return true;
+	}
+
+	public static string Screen_()
+	{
+		var s = new System.Text.StringBuilder();
+		s.AppendLine("scene: " + SceneManager.GetCurrentScene());
+		foreach (GameObject o in Host.Objects().Where(o => o.activeInHierarchy && o.GetComponent<ELEZ_Menu>() != null && o.GetComponent<ELEZ_Menu>().IsBoot()))
+		{
+			s.AppendLine("menu " + o.name);
+			foreach (SpriteText t in o.GetComponentsInChildren<SpriteText>())
+				if (!t.IsHidden() && !string.IsNullOrEmpty(t.Text) && Menu(t.gameObject) == o.GetComponent<ELEZ_Menu>())
+					s.AppendLine("  text " + t.name + ": " + t.Text.Replace("\n", " / "));
+			foreach (GameObject b in Buttons().Where(b => Menu(b) == o.GetComponent<ELEZ_Menu>()))
+			{
+				Vector2 p = ScreenPoint(b);
+				s.AppendLine(string.Format(CultureInfo.InvariantCulture, "  button {0} at {1:0},{2:0}", b.name, p.x, p.y));
+			}
+		}
+		s.Append("coins: " + Coin.Get());
+		return s.ToString();
+	}
+
+	// Runs one typed command; false when the run ends.
+	public static bool Command(string iLine)
+	{
+		string[] a = iLine.Trim().Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+		if (a.Length == 0 || a[0].StartsWith("#")) return true;
+		Func<int, float> f = i => float.Parse(a[i], CultureInfo.InvariantCulture);
+		switch (a[0])
+		{
+		case "wait": Wait(f(1)); break;
+		case "tap":
+			if (a.Length == 3 && float.TryParse(a[1], NumberStyles.Float, CultureInfo.InvariantCulture, out _)) Tap(f(1), f(2));
+			else if (a.Length >= 2 && !TapButton(a[1])) Console.WriteLine("no visible button " + a[1]);
+			break;
+		case "press": Press(f(1), f(2)); break;
+		case "move": Move(f(1), f(2)); break;
+		case "release": Release(); break;
+		case "key":
+			if (a.Length >= 2 && a[1] == "escape") { Host.PressKey(KeyCode.Escape); Host.Frame(STEP); }
+			break;
+		case "screen": Console.WriteLine(Screen_()); break;
+		case "quit": return false;
+		default: Console.WriteLine("unknown command: " + a[0]); break;
+		}
+		return !Host.IsQuit;
+	}
+
+	public static void Main()
+	{
+		Boot();
+		Wait(3);
+		string aLine;
+		while (!Host.IsQuit && (aLine = Console.ReadLine()) != null)
+		{
+			Console.WriteLine("> " + aLine);
+			if (!Command(aLine)) break;
+		}
+		if (!Host.IsQuit) Host.Quit();
+	}
+}

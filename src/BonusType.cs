@@ -1,0 +1,5 @@
+/// <summary> デイリーボーナスの種類 </summary>
+public enum BonusType
+{
+	COIN,
+}

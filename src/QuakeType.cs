@@ -1,0 +1,6 @@
+/// <summary> カメラの揺れ方 </summary>
+public enum QuakeType
+{
+	RANDOM,
+	SINE,
+}
