@@ -20,7 +20,6 @@ namespace UnityEngine
 				if (mClip == null) mClip = new AudioClip(gameObject.name, clipLength);
 				return mClip;
 			}
-			set { mClip = value; }
 		}
 
 		public bool isPlaying { get { return mPlaying; } }

@@ -33,7 +33,7 @@ namespace UnityEngine
 
 		public float aspect { get { return (float)Screen.width / Screen.height; } }
 
-		// half height and half width of the view at distance 1 (perspective) or in world units (orthographic)
+		// half the view height: at distance 1 (perspective) or in world units (orthographic)
 		float HalfHeight()
 		{
 			return orthographic ? orthographicSize : MathF.Tan( fieldOfView * 0.5f * MathF.PI / 180f );
@@ -50,16 +50,16 @@ namespace UnityEngine
 				return new Ray( t.position + forward * nearClipPlane + right * x + up * y, forward );
 			}
 			Vector3 dir = ( forward + right * x + up * y ).normalized;
-			return new Ray( t.position + dir * ( nearClipPlane / Collider.Dot( dir, forward ) ), dir );
+			return new Ray( t.position + dir * ( nearClipPlane / Vector3.Dot( dir, forward ) ), dir );
 		}
 
 		public Vector3 WorldToViewportPoint( Vector3 position )
 		{
 			Transform t = transform;
 			Vector3 d = position - t.position;
-			float x = Collider.Dot( d, t.rotation * Vector3.right );
-			float y = Collider.Dot( d, t.rotation * Vector3.up );
-			float z = Collider.Dot( d, t.rotation * Vector3.forward );
+			float x = Vector3.Dot( d, t.rotation * Vector3.right );
+			float y = Vector3.Dot( d, t.rotation * Vector3.up );
+			float z = Vector3.Dot( d, t.rotation * Vector3.forward );
 			float h = orthographic ? HalfHeight() : HalfHeight() * z;
 			return new Vector3( x / ( h * aspect ) * 0.5f + 0.5f, y / h * 0.5f + 0.5f, z );
 		}

@@ -29,31 +29,13 @@ namespace UnityEngine
 
 		internal abstract Shape GetShape();
 
-		internal static float Dot( Vector3 a, Vector3 b ) { return a.x * b.x + a.y * b.y + a.z * b.z; }
-
-		static Vector3 Cross( Vector3 a, Vector3 b ) { return new Vector3( a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x ); }
-
-		// world scale as the product of the local scales up the parent chain, and a local point in world space
-		internal Vector3 WorldScale()
-		{
-			Vector3 s = Vector3.one;
-			for( Transform t = transform; t != null; t = t.parent ) { s = new Vector3( s.x * t.localScale.x, s.y * t.localScale.y, s.z * t.localScale.z ); }
-			return s;
-		}
-
-		internal Vector3 WorldPoint( Vector3 local )
-		{
-			Vector3 s = WorldScale();
-			return transform.position + transform.rotation * new Vector3( local.x * s.x, local.y * s.y, local.z * s.z );
-		}
-
 		internal Shape Box( Vector3 center, Vector3 size )
 		{
 			Transform t = transform;
-			Vector3 s = WorldScale();
+			Vector3 s = t.lossyScale;
 			Quaternion q = t.rotation;
 			Shape b = new Shape();
-			b.c = WorldPoint( center );
+			b.c = t.TransformPoint( center );
 			b.r = -1f;
 			b.ax = new Vector3[] { q * Vector3.right, q * Vector3.up, q * Vector3.forward };
 			b.h = new float[] { Mathf.Abs( s.x * size.x ) * 0.5f, Mathf.Abs( s.y * size.y ) * 0.5f, Mathf.Abs( s.z * size.z ) * 0.5f };
@@ -70,7 +52,7 @@ namespace UnityEngine
 			Vector3 d = p - s.c;
 			if( s.r >= 0f ) { return d.magnitude <= s.r ? p : s.c + d.normalized * s.r; }
 			Vector3 q = s.c;
-			for( int i = 0; i < 3; i++ ) { q += s.ax[i] * Mathf.Clamp( Dot( d, s.ax[i] ), -s.h[i], s.h[i] ); }
+			for( int i = 0; i < 3; i++ ) { q += s.ax[i] * Mathf.Clamp( Vector3.Dot( d, s.ax[i] ), -s.h[i], s.h[i] ); }
 			return q;
 		}
 
@@ -82,14 +64,14 @@ namespace UnityEngine
 			// separating axis test of two oriented boxes: 3 + 3 face axes and 9 edge crossings
 			Vector3 d = b.c - a.c;
 			for( int i = 0; i < 15; i++ ) {
-				Vector3 l = i < 3 ? a.ax[i] : i < 6 ? b.ax[i - 3] : Cross( a.ax[( i - 6 ) / 3], b.ax[( i - 6 ) % 3] );
-				if( Dot( l, l ) < 1e-8f ) { continue; }
+				Vector3 l = i < 3 ? a.ax[i] : i < 6 ? b.ax[i - 3] : Vector3.Cross( a.ax[( i - 6 ) / 3], b.ax[( i - 6 ) % 3] );
+				if( Vector3.Dot( l, l ) < 1e-8f ) { continue; }
 				float ra = 0f, rb = 0f;
 				for( int k = 0; k < 3; k++ ) {
-					ra += a.h[k] * Mathf.Abs( Dot( a.ax[k], l ) );
-					rb += b.h[k] * Mathf.Abs( Dot( b.ax[k], l ) );
+					ra += a.h[k] * Mathf.Abs( Vector3.Dot( a.ax[k], l ) );
+					rb += b.h[k] * Mathf.Abs( Vector3.Dot( b.ax[k], l ) );
 				}
-				if( Mathf.Abs( Dot( d, l ) ) > ra + rb ) { return false; }
+				if( Mathf.Abs( Vector3.Dot( d, l ) ) > ra + rb ) { return false; }
 			}
 			return true;
 		}
@@ -100,14 +82,14 @@ namespace UnityEngine
 			t = 0f;
 			Vector3 m = o - s.c;
 			if( s.r >= 0f ) {
-				float b = Dot( m, dir ), c = Dot( m, m ) - s.r * s.r, disc = b * b - c;
+				float b = Vector3.Dot( m, dir ), c = Vector3.Dot( m, m ) - s.r * s.r, disc = b * b - c;
 				if( c <= 0f || disc < 0f ) { return false; }
 				t = -b - MathF.Sqrt( disc );
 				return t >= 0f;
 			}
 			float t0 = float.NegativeInfinity, t1 = float.PositiveInfinity;
 			for( int i = 0; i < 3; i++ ) {
-				float p = Dot( m, s.ax[i] ), v = Dot( dir, s.ax[i] );
+				float p = Vector3.Dot( m, s.ax[i] ), v = Vector3.Dot( dir, s.ax[i] );
 				if( Mathf.Abs( v ) < 1e-8f ) {
 					if( Mathf.Abs( p ) > s.h[i] ) { return false; }
 					continue;

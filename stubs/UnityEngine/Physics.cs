@@ -40,8 +40,9 @@ namespace UnityEngine
 			HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
 			List<int[]> began = new List<int[]>();
 			for( int i = 0; i < all.Count; i++ ) {
-				for( int j = i + 1; j < all.Count; j++ ) {
-					if( bodies[i] == null && bodies[j] == null ) { continue; }
+				if( bodies[i] == null ) { continue; }
+				for( int j = 0; j < all.Count; j++ ) {
+					if( j == i || ( j < i && bodies[j] != null ) ) { continue; }	// pairs of two bodies are taken once
 					if( bodies[i] == bodies[j] || all[i].gameObject == all[j].gameObject ) { continue; }
 					if( !Collider.Overlap( shapes[i], shapes[j] ) ) { continue; }
 					var key = ( all[i], all[j] );
@@ -57,7 +58,11 @@ namespace UnityEngine
 					Send( a, bodies[p[0]], "OnTriggerEnter", b );
 					Send( b, bodies[p[1]], "OnTriggerEnter", a );
 				} else if( Dynamic( bodies[p[0]] ) || Dynamic( bodies[p[1]] ) ) {
-					Vector3 point = ( Collider.Closest( shapes[p[0]], shapes[p[1]].c ) + Collider.Closest( shapes[p[1]], shapes[p[0]].c ) ) * 0.5f;
+					// the point of the larger shape nearest the smaller one's centre, moved halfway to the smaller one
+					Collider.Shape small = shapes[p[0]], large = shapes[p[1]];
+					if( Collider.Bound( small ) > Collider.Bound( large ) ) { small = shapes[p[1]]; large = shapes[p[0]]; }
+					Vector3 point = Collider.Closest( large, small.c );
+					point = ( point + Collider.Closest( small, point ) ) * 0.5f;
 					Send( a, bodies[p[0]], "OnCollisionEnter", new Collision( point ) );
 					Send( b, bodies[p[1]], "OnCollisionEnter", new Collision( point ) );
 				}

@@ -36,7 +36,7 @@ namespace UnityEngine
 		// The object Resources.Load returns for a type: the GameObject, its Transform or a component.
 		internal static Object Pick(GameObject go, Type type)
 		{
-			if (type == null || type.IsAssignableFrom(typeof(GameObject))) return go;
+			if (type.IsAssignableFrom(typeof(GameObject))) return go;
 			if (type == typeof(Component) || type == typeof(Transform)) return go.transform;
 			return typeof(Component).IsAssignableFrom(type) ? go.GetComponent(type) : null;
 		}
@@ -152,7 +152,7 @@ namespace UnityEngine
 
 		static bool IsSimple(Type t)
 		{
-			return t.IsPrimitive || t.IsEnum || t == typeof(string) || t == typeof(decimal) || t.Namespace == "UnityEngine" || typeof(Object).IsAssignableFrom(t);
+			return t.IsPrimitive || t.IsEnum || t == typeof(string) || t.Namespace == "UnityEngine" || typeof(Object).IsAssignableFrom(t);
 		}
 
 		static Type ItemType(Type t)

@@ -21,7 +21,8 @@ namespace UnityEngine
 			{
 				string file = Path.Combine(AppContext.BaseDirectory, "Resources", path + ".xml");
 				if (!File.Exists(file)) return null;
-				go = PrefabLoader.Load(file, root => sCache[path] = root);
+				try { go = PrefabLoader.Load(file, root => sCache[path] = root); }
+				catch { sCache.Remove(path); throw; }
 			}
 			return PrefabLoader.Pick(go, type);
 		}

@@ -8,9 +8,10 @@ namespace UnityEngine
 
 		internal override Shape GetShape()
 		{
-			Vector3 s = WorldScale();
+			Transform t = transform;
+			Vector3 s = t.lossyScale;
 			Shape b = new Shape();
-			b.c = WorldPoint( center );
+			b.c = t.TransformPoint( center );
 			b.r = Mathf.Abs( radius ) * Mathf.Max( Mathf.Abs( s.x ), Mathf.Max( Mathf.Abs( s.y ), Mathf.Abs( s.z ) ) );
 			return b;
 		}
