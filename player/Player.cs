@@ -45,11 +45,25 @@ public static class Player
 		Release();
 	}
 
-	// The visible UI buttons: objects on the UI layer under a booted menu, with a button that is not hidden.
+	// The visible UI buttons: objects on the UI layer under a booted menu, with a button that is not hidden,
+	// that a touch at their own screen point reaches.
 	public static GameObject[] Buttons()
 	{
 		return Host.Objects().Where(o => o.activeInHierarchy && o.layer == (int)Game.Layer.UI
-			&& o.GetComponent<ELEZ_ButtonAction>() != null && !IsHidden(o) && Menu(o) != null && Menu(o).IsBoot()).ToArray();
+			&& o.GetComponent<ELEZ_ButtonAction>() != null && !IsHidden(o) && Menu(o) != null && Menu(o).IsBoot() && IsReached(o)).ToArray();
+	}
+
+	static bool IsReached(GameObject iObject)
+	{
+		RaycastHit aHit;
+		Ray aRay = UIManager.instance.rayCamera.ScreenPointToRay(ScreenPoint(iObject));
+		return Physics.Raycast(aRay, out aHit, float.PositiveInfinity, 1 << (int)Game.Layer.UI) && aHit.collider.gameObject == iObject;
+	}
+
+	// A button by its name, or by "Parent/Name" where names repeat (BGM/On, SE/On).
+	static bool IsNamed(GameObject iObject, string iName)
+	{
+		return iObject.name == iName || (iObject.transform.parent != null && iObject.transform.parent.name + "/" + iObject.name == iName);
 	}
 
 	static bool IsHidden(GameObject iObject)
@@ -78,7 +92,7 @@ public static class Player
 
 	public static bool TapButton(string iName)
 	{
-		GameObject aButton = Buttons().FirstOrDefault(o => o.name == iName);
+		GameObject aButton = Buttons().FirstOrDefault(o => IsNamed(o, iName));
 		if (aButton == null) return false;
 		Vector2 p = ScreenPoint(aButton);
 		Tap(p.x, p.y);

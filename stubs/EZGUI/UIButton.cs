@@ -3,6 +3,10 @@ using UnityEngine;
 
 public class UIButton : MonoBehaviour
 {
+	public enum INPUT_EVENT { TAP, PRESS }
+
+	// PRESS: the control acts as soon as it is pressed (sliders, which then follow the drag).
+	public INPUT_EVENT whenToInvoke;
 	public float width;
 	public float height;
 

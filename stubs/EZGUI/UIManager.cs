@@ -20,7 +20,15 @@ public class UIManager : MonoBehaviour
 
 	void Update()
 	{
-		if( Input.GetMouseButtonDown( 0 ) ) { mPressed = Pick(); }
+		if( Input.GetMouseButtonDown( 0 ) ) {
+			mPressed = Pick();
+			UIButton pressed = mPressed == null ? null : mPressed.GetComponent<UIButton>();
+			if( pressed != null && pressed.whenToInvoke == UIButton.INPUT_EVENT.PRESS ) {
+				GameObject go = mPressed;
+				mPressed = null;
+				if( !pressed.IsHidden() ) { go.SendMessage( "OnTap", SendMessageOptions.DontRequireReceiver ); }
+			}
+		}
 		if( Input.GetMouseButtonUp( 0 ) ) {
 			GameObject go = mPressed;
 			mPressed = null;
