@@ -109,10 +109,12 @@ public static class Player
 			foreach (SpriteText t in o.GetComponentsInChildren<SpriteText>())
 				if (!t.IsHidden() && !string.IsNullOrEmpty(t.Text) && Menu(t.gameObject) == o.GetComponent<ELEZ_Menu>())
 					s.AppendLine("  text " + t.name + ": " + t.Text.Replace("\n", " / "));
-			foreach (GameObject b in Buttons().Where(b => Menu(b) == o.GetComponent<ELEZ_Menu>()))
+			GameObject[] aButtons = Buttons();
+			foreach (GameObject b in aButtons.Where(b => Menu(b) == o.GetComponent<ELEZ_Menu>()))
 			{
 				Vector2 p = ScreenPoint(b);
-				s.AppendLine(string.Format(CultureInfo.InvariantCulture, "  button {0} at {1:0},{2:0}", b.name, p.x, p.y));
+				string aName = aButtons.Count(c => c.name == b.name) > 1 && b.transform.parent != null ? b.transform.parent.name + "/" + b.name : b.name;
+				s.AppendLine(string.Format(CultureInfo.InvariantCulture, "  button {0} at {1:0},{2:0}", aName, p.x, p.y));
 			}
 		}
 		s.Append("coins: " + Coin.Get());

@@ -19,15 +19,12 @@ namespace UnityEngine
 		public static void Frame(float step)
 		{
 			Time.Advance(step);
-			foreach (Component c in LiveComponents()) {
-				if (c.mStarted || !c.Runs) continue;
-				c.mStarted = true;
-				var routine = c.Call("Start") as IEnumerator;
-				if (routine != null && c is MonoBehaviour) ((MonoBehaviour)c).StartCoroutine(routine);
-			}
+			StartPending();
 			Physics.Step(Time.deltaTime);
 			foreach (Component c in LiveComponents()) if (c.mStarted && c.Runs) c.Call("Update");
 			Coroutine.Pass();
+			// As in Unity, what became active during Update starts before this frame's LateUpdate.
+			StartPending();
 			foreach (Component c in LiveComponents()) if (c.mStarted && c.Runs) c.Call("LateUpdate");
 			Object.ProcessDestroys();
 			Input.EndFrame();
@@ -35,6 +32,16 @@ namespace UnityEngine
 
 		// Every live object, for the host's screen.
 		public static GameObject[] Objects() { return GameObject.sLive.ToArray(); }
+
+		static void StartPending()
+		{
+			foreach (Component c in LiveComponents()) {
+				if (c.mStarted || !c.Runs) continue;
+				c.mStarted = true;
+				var routine = c.Call("Start") as IEnumerator;
+				if (routine != null && c is MonoBehaviour) ((MonoBehaviour)c).StartCoroutine(routine);
+			}
+		}
 
 		public static void SetMouse(Vector3 screenPosition) { Input.sMouse = screenPosition; }
 
