@@ -33,9 +33,11 @@ public static class Player
 		Host.Frame(STEP);
 	}
 
+	// The release frame, then one with no touch, as between any two real touches (a slider samples until then).
 	public static void Release()
 	{
 		Host.SetMouseButton(false);
+		Host.Frame(STEP);
 		Host.Frame(STEP);
 	}
 
@@ -56,8 +58,16 @@ public static class Player
 	static bool IsReached(GameObject iObject)
 	{
 		RaycastHit aHit;
+		if (!IsOnScreen(iObject)) return false;
 		Ray aRay = UIManager.instance.rayCamera.ScreenPointToRay(ScreenPoint(iObject));
 		return Physics.Raycast(aRay, out aHit, float.PositiveInfinity, 1 << (int)Game.Layer.UI) && aHit.collider.gameObject == iObject;
+	}
+
+	// Off-screen parts (help pages slid aside, credits not yet scrolled in) are not shown.
+	static bool IsOnScreen(GameObject iObject)
+	{
+		Vector2 p = ScreenPoint(iObject);
+		return p.x >= 0 && p.x <= Screen.width && p.y >= 0 && p.y <= Screen.height;
 	}
 
 	// A button by its name, or by "Parent/Name" where names repeat (BGM/On, SE/On).
@@ -107,7 +117,7 @@ public static class Player
 		{
 			s.AppendLine("menu " + o.name);
 			foreach (SpriteText t in o.GetComponentsInChildren<SpriteText>())
-				if (!t.IsHidden() && !string.IsNullOrEmpty(t.Text) && Menu(t.gameObject) == o.GetComponent<ELEZ_Menu>())
+				if (!t.IsHidden() && !string.IsNullOrEmpty(t.Text) && IsOnScreen(t.gameObject) && Menu(t.gameObject) == o.GetComponent<ELEZ_Menu>())
 					s.AppendLine("  text " + t.name + ": " + t.Text.Replace("\n", " / "));
 			foreach (GameObject b in Buttons().Where(b => Menu(b) == o.GetComponent<ELEZ_Menu>()))
 			{
