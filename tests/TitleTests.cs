@@ -126,12 +126,15 @@ public class TitleTests : GameTest
 		Tap("Back");
 		Wait(0.5f);
 		Assert.False(IsBoot("Menu_Credits"));
-		// Opened again, the texts start again from the bottom.
+		// Opened again, the texts start again from the bottom; past the top they come round again.
 		Tap("Credit");
-		Wait(0.5f);
-		s = Screen();
-		Assert.Contains("text Text0", s);
-		Assert.DoesNotContain("text Text5", s);
+		for (int i = 0; i < 2; i++)
+		{
+			Wait(i == 0 ? 0.5f : 20.5f);
+			s = Screen();
+			Assert.Contains("text Text0", s);
+			Assert.DoesNotContain("text Text5", s);
+		}
 	}
 
 	[Fact]
