@@ -23,8 +23,6 @@ namespace UnityEngine
 			Physics.Step(Time.deltaTime);
 			foreach (Component c in LiveComponents()) if (c.mStarted && c.Runs) c.Call("Update");
 			Coroutine.Pass();
-			// As in Unity, what became active during Update starts before this frame's LateUpdate.
-			StartPending();
 			foreach (Component c in LiveComponents()) if (c.mStarted && c.Runs) c.Call("LateUpdate");
 			Object.ProcessDestroys();
 			Input.EndFrame();
