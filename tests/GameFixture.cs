@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -18,6 +19,19 @@ public abstract class GameTest : IDisposable
 	{
 		Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", mPrefs);
 		Host.Reset();
+		ResetStatics();
+	}
+
+	// A new run of the program: the game's static fields go back to their values before the first boot.
+	static readonly (FieldInfo, object)[] sStatics = typeof(SceneManager).Assembly.GetTypes()
+		.Where(t => !t.ContainsGenericParameters)
+		.SelectMany(t => { System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(t.TypeHandle);
+			return t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly); })
+		.Where(f => !f.IsLiteral && !f.IsInitOnly).Select(f => (f, f.GetValue(null))).ToArray();
+
+	static void ResetStatics()
+	{
+		foreach (var (f, v) in sStatics) f.SetValue(null, v);
 	}
 
 	// Boots to the title with the menu up.
