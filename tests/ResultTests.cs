@@ -1,0 +1,77 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// Result screens, the battle tutorial, the thank-you credits and the debug menu, played as the player does.
+public class ResultTests : GameTest
+{
+	public ResultTests() { UnityEngine.Random.seed = 1; }
+
+	// Runs frames until iDone, doing iEach every half second; fails past iSeconds.
+	static void WaitFor(Func<bool> iDone, float iSeconds, Action iEach = null)
+	{
+		for (float t = 0; t < iSeconds && !iDone(); t += Player.STEP)
+		{
+			if (iEach != null && Time.frameCount % 15 == 0) iEach();
+			Wait(Player.STEP);
+		}
+		Assert.True(iDone(), Screen());
+	}
+
+	static bool Visible(string iButton) { return Player.Buttons().Any(b => b.name == iButton); }
+
+	// The menu is up and takes taps.
+	static bool Ready(string iMenu) { return !SceneManager.IsChangeScene() && IsBoot(iMenu) && UI_Manager.GetMenu<ELEZ_Menu>(iMenu, false).IsEnable(); }
+
+	static bool Shows(string iText, object iValue) { return Screen().Contains("text " + iText + ": " + iValue + "\n"); }
+
+	static void Fire() { Player.Tap(400, 200); }
+
+	// A later run at stage iStage (tutorials done, no bonus pending), through the briefing into its battle.
+	void ToBattle(int iStage)
+	{
+		foreach (string k in new[] { "TU_BATTLE_IsFinish", "TU_BRIEFING_IsFinish", "SeriousModeMessageDone", "IsDoneReviewQuestion" }) PlayerPrefs.SetInt(k, 1);
+		PlayerPrefs.SetInt("DB_Count", 0);
+		PlayerPrefs.SetInt("ST_CurrentID", iStage);
+		PlayerPrefs.SetInt("ST_LatestID", iStage);
+		Boot();
+		Tap("Start");
+		WaitFor(() => Ready("Menu_StageSelect"), 10);
+		Tap("Start");
+		WaitFor(() => BattleManager.IsBattle(), 20);
+		Assert.Equal(iStage, Stages.GetCurrentStageID());
+	}
+
+	[Fact]
+	public void WinningShowsTheScorePaysCoinsAndUnlocksTheNextStage()
+	{
+		ToBattle(1);
+		WaitFor(() => IsBoot("Menu_Result_Win"), 120, Fire);
+		Assert.False(Visible("Continue"));
+		Menu_Result_Win aWin = UI_Manager.GetMenu<Menu_Result_Win>("Menu_Result_Win", false);
+		WaitFor(() => Visible("Continue"), 20, () => Player.Tap(400, 300));	// taps skip the count-ups
+
+		int aScore = BattleManager.GetScore(), aTotal = BattleManager.GetTotalScore();
+		Assert.True(aScore > 0 && BattleManager.GetMaxComboBonus() > 0 && BattleManager.GetHitpointBonus() > 0);
+		Assert.Equal(aScore + BattleManager.GetMaxComboBonus() + BattleManager.GetHitpointBonus(), aTotal);
+		Assert.Equal(aScore, BattleManager.GetAcquiredCoin());	// the newest stage pays in full
+		Assert.Equal(aScore, Coin.Get());
+		Assert.True(Shows("Score", aScore) && Shows("Total", aTotal.ToString("N0")) && Shows("AcquiredCoin", aScore), Screen());
+		Assert.True(Shows("MaxCombo", ComboCounter.GetMaxComboCount()) && Shows("HitPointBonus", BattleManager.GetHitpointBonus()));
+
+		Assert.True(BattleManager.IsNewRecode());
+		Assert.True(aWin.NewRecordAnimation.isPlaying);
+		Stage aStage = Stages.GetStage(1);
+		Assert.Equal(3, aStage.GetScoreRank());	// stage 1 ranks 3 from 90
+		Assert.Equal(aTotal, PlayerPrefs.GetInt("ST_001_HighScore"));
+		Assert.Equal(3, PlayerPrefs.GetInt("ST_001_ScoreRank"));
+		Assert.Equal(aScore, PlayerPrefs.GetInt("Coin_Count"));
+		Assert.Equal(2, PlayerPrefs.GetInt("ST_LatestID"));
+
+		Tap("Continue");
+		WaitFor(() => Ready("Menu_StageSelect"), 15);
+		Assert.Contains("Number: 2", Screen());
+	}
+}
