@@ -98,7 +98,7 @@ public static class GameDebug
     /// 全要素アンロック設定を取得
     /// </summary>
     /// <returns>ON(TRUE)/OFF(FALSE)</returns>
-    public static bool IsUnlockAll()                                { return sParameters.UnlockAll || true; }
+    public static bool IsUnlockAll()                                { return sParameters.UnlockAll; }
 
     public static void SetBattleDebug(bool iIs)                     { sParameters.BattleDebug = iIs; }
     public static bool IsBattleDebug()                              { return sParameters.BattleDebug; }

@@ -105,12 +105,12 @@ public class UI_Manager : EL_Singleton<UI_Manager>
   }
 
   /// <summary>
-  /// Loads and caches the menu on first request; a menu that failed to load stays cached as null,
-  /// and booting a menu that is already running returns false.
+  /// Loads and caches the menu on first request, or fills the null entry a lookup left, and
+  /// booting a menu that is already running returns false.
   /// </summary>
   public static bool BootMenu(GameObject iResumeObject, string iName) {
-    if (!sMenuMap.ContainsKey(iName)) {
-      sMenuMap.Add(iName, UI_Manager.Load<ELEZ_Menu>(iName));
+    if (!sMenuMap.ContainsKey(iName) || sMenuMap[iName] == null) {
+      sMenuMap[iName] = UI_Manager.Load<ELEZ_Menu>(iName);
     }
     ELEZ_Menu menu = sMenuMap[iName];
     if (menu == null) {

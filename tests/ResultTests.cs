@@ -74,4 +74,102 @@ public class ResultTests : GameTest
 		WaitFor(() => Ready("Menu_StageSelect"), 15);
 		Assert.Contains("Number: 2", Screen());
 	}
+
+	// Left alone, the bits break the tower.
+	static void Lose()
+	{
+		WaitFor(() => Ready("Menu_Result_Lose"), 120);
+		Assert.True(BattleManager.GetHitPoint() <= 0);
+		Assert.False(Visible("Retry") || Visible("Menu"));
+		Assert.True(BattleManager.GetMap().IsPlayTowerAnimation());
+		Assert.Empty(Host.Objects().Where(o => o.name.StartsWith("TowerModel")));
+		Assert.Single(BattleManager.GetMap().Tower.GetComponentsInChildren<Animation>().Where(a => a.name.StartsWith("BrokenTower")));
+		WaitFor(() => Visible("Retry") && Visible("Menu"), 5);
+		Assert.False(BattleManager.GetMap().IsPlayTowerAnimation());
+		Assert.Single(UI_Manager.GetMenu<ELEZ_Menu>("Menu_Result_Lose", false).GetComponentsInChildren<Transform>().Where(t => t.name.StartsWith("Effect_Lose")));
+	}
+
+	[Fact]
+	public void LosingBreaksTheTowerThenRetryRestartsAndMenuLeaves()
+	{
+		ToBattle(1);
+		Lose();
+		Tap("Retry");
+		WaitFor(() => BattleManager.IsBattle() && Ready("Menu_Battle"), 20);
+		Assert.Equal(Tower.GetHitPoint(), BattleManager.GetHitPoint());
+		Assert.Single(Host.Objects().Where(o => o.name.StartsWith("TowerModel")));
+		Lose();
+		Tap("Menu");
+		WaitFor(() => Ready("Menu_StageSelect"), 20);
+		Assert.Equal(1, Stages.GetLatestStageID());
+	}
+
+	[Fact]
+	public void ClearingTheLastStageShowsTheThankYouCreditsOnce()
+	{
+		ToBattle(21);	// the last stage
+		GameDebug.BootDebugMenu(null);	// the debug menu's Win settles the battle
+		WaitFor(() => Ready("Menu_Debug"), 5);
+		Assert.Equal(0f, Time.timeScale);
+		Tap("Win");
+		WaitFor(() => Visible("Continue"), 40, () => Player.Tap(400, 300));
+		Assert.True(BattleManager.IsVictory());
+		Assert.NotNull(BattleManager.GetThankYouForPlaying());
+		Tap("Continue");
+		Assert.False(Visible("Continue"));
+		WaitFor(() => Ready("Menu_Credits"), 5);
+		Assert.True(Shows("Message", "Thank you for playing!") && Shows("Text5", "Special thanks: you"), Screen());
+		Assert.Equal(0, PlayerPrefs.GetInt("ThankYouForPlaying"));
+		Tap("Back");
+		WaitFor(() => Ready("Menu_Title"), 10);
+		Assert.Equal(1, PlayerPrefs.GetInt("ThankYouForPlaying"));
+
+		Tap("Start");	// a replay of the last stage ends without it
+		WaitFor(() => Ready("Menu_StageSelect"), 10);
+		Tap("Start");
+		WaitFor(() => BattleManager.IsBattle(), 20);
+		BattleManager.Settled(true);
+		Assert.Null(BattleManager.GetThankYouForPlaying());
+	}
+
+	[Fact]
+	public void TheDebugMenuFromTheOptionsEditsTheGameAndRendersTheFrameRate()
+	{
+		Boot();
+		Tap("Option");
+		WaitFor(() => Ready("Menu_Option"), 5);
+		Tap("Debug");
+		WaitFor(() => Ready("Menu_Debug"), 5);
+		Assert.Equal(0f, Time.timeScale);
+		int aAdd = int.Parse(UI_Manager.GetMenu<Menu_Debug>("Menu_Debug", false).CoinAdd.Text);
+		Tap("Gold/Add");
+		Assert.Equal(aAdd, Coin.Get());
+		Tap("GoldAdd/Add");
+		Tap("Gold/Add");
+		Assert.Equal(aAdd + aAdd + 1, Coin.Get());
+		Assert.True(Shows("Gold", Coin.Get()), Screen());
+		Tap("Stage/Add");
+		Tap("Stage/Add");
+		Assert.Equal(3, Stages.GetLatestStageID());
+		Assert.True(Shows("Stage", "003"));
+		Assert.False(Stages.IsUnlocked(10));
+		Tap("UnlockAll");
+		Assert.True(Stages.IsUnlocked(10) && Shows("UnlockAll", "True"));
+		Tap("UnlockAll");
+		Assert.False(Stages.IsUnlocked(10) || Shows("UnlockAll", "True"));
+
+		Tap("DebugRender");
+		WaitFor(() => IsBoot("Menu_DebugRender"), 1);
+		Wait(2);	// the first reading counts from the start
+		Assert.True(Shows("FPSDefine", "30.00") && Shows("FPSReal", "30.00"), Screen());
+		Tap("DebugRender");
+		WaitFor(() => !IsBoot("Menu_DebugRender"), 2);
+
+		Tap("ResetGame");
+		WaitFor(() => Ready("Menu_StageSelect"), 10);
+		Assert.Equal(0, Coin.Get());
+		Assert.Equal(1, Stages.GetLatestStageID());
+		Assert.Equal(0, PlayerPrefs.GetInt("Coin_Count", -1));
+		Assert.Equal(1f, Time.timeScale);
+	}
 }
