@@ -165,8 +165,9 @@ public class ResultTests : GameTest
 		Tap("DebugRender");
 		WaitFor(() => !IsBoot("Menu_DebugRender"), 2);
 
-		Tap("ResetGame");
-		WaitFor(() => Ready("Menu_StageSelect"), 10);
+		Tap("ResetGame");	// (stops before the briefing tutorial it leads to starts)
+		Assert.False(IsBoot("Menu_Debug"));
+		Assert.True(SceneManager.IsChangeScene());
 		Assert.Equal(0, Coin.Get());
 		Assert.Equal(1, Stages.GetLatestStageID());
 		Assert.Equal(0, PlayerPrefs.GetInt("Coin_Count", -1));
