@@ -30,15 +30,17 @@ public class ResultTests : GameTest
 	static void Fire() { Player.Tap(400, 200); }
 
 	// A later run at stage iStage (tutorials done, no bonus pending), through the briefing into its battle.
-	void ToBattle(int iStage)
+	void ToBattle(int iStage, int iLatest = 0)
 	{
+		iLatest = Math.Max(iStage, iLatest);
 		foreach (string k in new[] { "TU_BATTLE_IsFinish", "TU_BRIEFING_IsFinish", "SeriousModeMessageDone", "IsDoneReviewQuestion" }) PlayerPrefs.SetInt(k, 1);
 		PlayerPrefs.SetInt("DB_Count", 0);
 		PlayerPrefs.SetInt("ST_CurrentID", iStage);
-		PlayerPrefs.SetInt("ST_LatestID", iStage);
+		PlayerPrefs.SetInt("ST_LatestID", iLatest);
 		Boot();
 		Tap("Start");
 		WaitFor(() => Ready("Menu_StageSelect"), 10);
+		for (int i = iStage; i < iLatest; i++) { Tap("SubStage"); Wait(0.5f); }
 		Tap("Start");
 		WaitFor(() => BattleManager.IsBattle(), 20);
 		Assert.Equal(iStage, Stages.GetCurrentStageID());
@@ -93,7 +95,10 @@ public class ResultTests : GameTest
 	public void LosingBreaksTheTowerThenRetryRestartsAndMenuLeaves()
 	{
 		ToBattle(1);
+		WaitFor(() => Coin.GetPoolCount() > 0, 20, Fire);	// a bit defeated, then none
 		Lose();
+		Assert.Equal(0, Coin.Get());
+		Assert.Equal(0f, Coin.GetPoolCount());
 		Tap("Retry");
 		WaitFor(() => BattleManager.IsBattle() && Ready("Menu_Battle"), 20);
 		Assert.Equal(Tower.GetHitPoint(), BattleManager.GetHitPoint());
@@ -172,5 +177,84 @@ public class ResultTests : GameTest
 		Assert.Equal(1, Stages.GetLatestStageID());
 		Assert.Equal(0, PlayerPrefs.GetInt("Coin_Count", -1));
 		Assert.Equal(1f, Time.timeScale);
+	}
+
+	static Dragon.ELEMENT Active() { return BattleManager.GetDragonParty().GetAcctiveDragon().GetParam().Element; }
+
+	// Taps the dragons on the tower until the acid one is active.
+	static void TapAcidDragon()
+	{
+		foreach (GameObject g in Host.Objects().Where(o => o.tag.StartsWith("DragonLocator_")).OrderBy(o => o.tag))
+		{
+			if (Active() == Dragon.ELEMENT.ACID) return;
+			Vector3 v = Camera.main.WorldToViewportPoint(g.transform.position);
+			Player.Tap(v.x * UnityEngine.Screen.width, v.y * UnityEngine.Screen.height);
+		}
+	}
+
+	[Fact]
+	public void TheFirstStartPlaysTheBattleTutorialThroughAndSavesItDone()
+	{
+		Boot();
+		Tap("Start");
+		WaitFor(() => BattleManager.IsTutorial(), 10);
+		Assert.Equal(Stages.TUTORIAL_ID, Stages.GetCurrentStageID());
+		var aShown = new List<string>();
+		WaitFor(() => BattleTutorial.IsFinish(), 300, () => {
+			string aLast = aShown.LastOrDefault() ?? "";
+			if (Ready("Dialog_Tutorial"))
+			{
+				Wait(0.5f);	// a dialog takes taps after half a second
+				aShown.Add(UI_Manager.GetMenu<Dialog_Tutorial>("Dialog_Tutorial", false).Message.Text);
+				Player.Tap(400, 240);
+			}
+			else if (aLast.Contains("speed up")) Player.TapButton("SpeedFast");
+			else if (aLast.Contains("normal speed")) Player.TapButton("SpeedNomal");
+			else if (aLast.Contains("acid dragon")) TapAcidDragon();
+			else Fire();
+		});
+		Assert.Equal(Enumerable.Range(0, 31).Select(i => GameStrings.GetString(string.Format("TutorialMessage_{0:000}", i))), aShown);
+		Assert.Equal(Dragon.ELEMENT.ACID, Active());
+
+		WaitFor(() => SceneManager.GetCurrentScene() == Game.Scene.BRIEFING, 120, Fire);
+		Assert.Equal(1, PlayerPrefs.GetInt("TU_BATTLE_IsFinish"));
+		Assert.Equal(0, Coin.Get());	// the tutorial pays nothing and unlocks nothing
+		Assert.Equal(1, Stages.GetLatestStageID());
+	}
+
+	[Fact]
+	public void AReplayWinPaysHalfTheCoinsAndAnEqualScoreIsNoNewRecord()
+	{
+		PlayerPrefs.SetInt("ST_001_HighScore", 1450);
+		PlayerPrefs.SetInt("ST_001_ScoreRank", 1);
+		ToBattle(1, 3);
+		Assert.Equal(5, BattleManager.GetStageController().GetMaxAppearanceCount());
+		Coin.SetPoolCount(1000);
+		ComboCounter.AddCount(2);	// a combo of 2 of 5 bits
+		BattleManager.AddHitPoint(-Tower.GetHitPoint() / 2);
+		BattleManager.Settled(true);
+
+		Assert.Equal(1000, BattleManager.GetScore());
+		Assert.Equal(500, BattleManager.GetAcquiredCoin());
+		Assert.Equal(200, BattleManager.GetMaxComboBonus());
+		Assert.Equal(250, BattleManager.GetHitpointBonus());
+		Assert.Equal(1450, BattleManager.GetTotalScore());
+		Assert.Equal(1450, Stages.GetStage(1).GetHighScores());
+		Assert.Equal(500, Coin.Get());
+		Assert.Equal(0f, Coin.GetPoolCount());
+		Assert.Equal(3, Stages.GetLatestStageID());
+		Assert.False(BattleManager.IsNewRecode());
+		Assert.Equal(1, Stages.GetStage(1).GetScoreRank());
+		Assert.Equal(1, PlayerPrefs.GetInt("ST_001_ScoreRank"));
+		Assert.Equal(500, PlayerPrefs.GetInt("Coin_Count"));
+	}
+
+	[Fact]
+	public void TheScoreRankFollowsTheStageThresholds()
+	{
+		Boot();
+		Stage aStage = Stages.GetStage(1);	// ranks from 30, 60 and 90
+		int[] aScores = { 0, 29, 30, 59, 60, 89, 90, 100000 };
+		Assert.Equal(new[] { 0, 0, 1, 1, 2, 2, 3, 3 }, aScores.Select(x => Stages.CalcScoreRank(aStage, x)));
 	}
 }
