@@ -74,7 +74,7 @@ public class ResultTests : GameTest
 
 		Tap("Continue");
 		WaitFor(() => Ready("Menu_StageSelect"), 15);
-		Assert.Contains("Number: 2", Screen());
+		Assert.True(Shows("Number", 2));
 	}
 
 	// Left alone, the bits break the tower.
@@ -113,10 +113,19 @@ public class ResultTests : GameTest
 	public void ClearingTheLastStageShowsTheThankYouCreditsOnce()
 	{
 		ToBattle(21);	// the last stage
-		GameDebug.BootDebugMenu(null);	// the debug menu's Win settles the battle
+		Func<bool> aFeverShown = () => Host.Objects().Any(o => o.name.StartsWith("Effect_Fever") && o.activeInHierarchy);
+		GameDebug.BootDebugMenu(null);	// the debug menu: Fever adds ten seconds, Win settles the battle
 		WaitFor(() => Ready("Menu_Debug"), 5);
 		Assert.Equal(0f, Time.timeScale);
+		Tap("Fever");
+		Assert.Equal(10f, ComboCounter.GetFeverSeconds());
+		Tap("Back");
+		WaitFor(aFeverShown, 1);
+		Assert.True(ComboCounter.IsFever() && Time.timeScale == 1f);
+		GameDebug.BootDebugMenu(null);
+		WaitFor(() => Ready("Menu_Debug"), 5);
 		Tap("Win");
+		Assert.False(aFeverShown());
 		WaitFor(() => Visible("Continue"), 40, () => Player.Tap(400, 300));
 		Assert.True(BattleManager.IsVictory());
 		Assert.NotNull(BattleManager.GetThankYouForPlaying());
