@@ -35,8 +35,6 @@ public static class GameDebug
     /// <param name="iResumeObject">復帰OBJ</param>
     public static bool BootDebugMenu(GameObject iResumeObject)
     {
-        // IsDebugMenu caches a null entry for the menu, so it is created here before booting.
-        UI_Manager.GetMenu<ELEZ_Menu>(DEBUG_MENU_NAME, true);
         return UI_Manager.BootMenu(iResumeObject, DEBUG_MENU_NAME);
     }
     /// <summary>

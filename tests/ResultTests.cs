@@ -132,7 +132,8 @@ public class ResultTests : GameTest
 		Tap("Continue");
 		Assert.False(Visible("Continue"));
 		WaitFor(() => Ready("Menu_Credits"), 5);
-		Assert.True(Shows("Message", "Thank you for playing!") && Shows("Text5", "Special thanks: you"), Screen());
+		Func<string, string> aText = n => Host.Objects().First(o => o.name == n && o.activeInHierarchy && o.GetComponent<SpriteText>() != null).GetComponent<SpriteText>().Text;
+		Assert.Equal("Thank you for playing! / Special thanks: you", aText("Message") + " / " + aText("Text5"));
 		Assert.Equal(0, PlayerPrefs.GetInt("ThankYouForPlaying"));
 		Tap("Back");
 		WaitFor(() => Ready("Menu_Title"), 10);
