@@ -1,0 +1,110 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// The battle, played from the briefing of a later run (both tutorials done, no daily bonus due).
+public class BattleTests : GameTest
+{
+	void StartBattle(int iStage, params string[] iPrefs)
+	{
+		PlayerPrefs.SetInt("TU_BATTLE_IsFinish", 1);
+		PlayerPrefs.SetInt("TU_BRIEFING_IsFinish", 1);
+		PlayerPrefs.SetInt("DB_Count", 0);
+		PlayerPrefs.SetInt("ST_CurrentID", iStage);
+		PlayerPrefs.SetInt("ST_LatestID", iStage);
+		foreach (string p in iPrefs) PlayerPrefs.SetInt(p.Split('=')[0], int.Parse(p.Split('=')[1]));
+		Boot();
+		Tap("Start");
+		Wait(6);
+		Tap("Start");
+		WaitFor(() => BattleManager.IsBattle(), 10);
+		Assert.Equal(Game.Scene.BATTLE, SceneManager.GetCurrentScene());
+		Assert.False(BattleManager.IsTutorial());
+	}
+
+	static void WaitFor(Func<bool> iDone, float iSeconds)
+	{
+		for (float t = 0; !iDone(); t += Player.STEP)
+		{
+			Assert.True(t < iSeconds, "timed out");
+			Host.Frame(Player.STEP);
+		}
+	}
+
+	static EnemyController[] Enemies()
+	{
+		return Host.Objects().Where(o => o.activeInHierarchy && o.layer == 9 && o.GetComponent<EnemyController>() != null)
+			.Select(o => o.GetComponent<EnemyController>()).ToArray();
+	}
+
+	// A touch on the screen where the world point shows.
+	static void TapAt(Vector3 iWorld)
+	{
+		Vector3 v = Camera.main.WorldToViewportPoint(iWorld);
+		Player.Tap(v.x * UnityEngine.Screen.width, v.y * UnityEngine.Screen.height);
+	}
+
+	[Fact]
+	public void WavesSendEnemiesThatWalkToTheTowerAndWearItDown()
+	{
+		StartBattle(1);
+		Wait(0.1f);
+		EnemyController aFirst = Assert.Single(Enemies());
+		Assert.Equal(ENEMY_STATE.WALK, aFirst.GetState());
+		Vector3 aStart = aFirst.transform.position;
+		Wait(1);
+		Assert.True(Vector3.Distance(aFirst.transform.position, Vector3.back * 2.3f) < Vector3.Distance(aStart, Vector3.back * 2.3f) - 0.8f);
+		WaitFor(() => aFirst.GetState() == ENEMY_STATE.ATTACK, 8);
+		Assert.Equal(100, BattleManager.GetHitPoint());
+		Wait(2.1f);
+		Assert.Equal(98, BattleManager.GetHitPoint());
+		WaitFor(() => Enemies().Length == 4, 6);
+	}
+
+	[Fact]
+	public void ATapOnTheFieldFiresTheActiveDragonAndItsBlastDefeatsTheEnemy()
+	{
+		StartBattle(1);
+		Wait(0.1f);
+		EnemyController aEnemy = Assert.Single(Enemies());
+		WaitFor(() => aEnemy.GetState() == ENEMY_STATE.ATTACK, 8);
+		DragonController aDragon = BattleManager.GetDragonParty().GetAcctiveDragon();
+		Assert.Equal(Dragon.ELEMENT.FIRE, aDragon.GetParam().Element);
+		TapAt(aEnemy.transform.position);
+		Assert.InRange(aDragon.GetRemainingAttackPoint(), 40, 41);
+		Assert.Single(Host.Objects(), o => o.GetComponent<Shell>() != null);
+		WaitFor(() => aEnemy.IsDead(), 3);
+		Assert.Equal(ENEMY_STATE.DEAD, aEnemy.GetState());
+		Wait(0.1f);
+		Assert.Contains("text Score: 10", Screen());
+		Assert.Equal(1, ComboCounter.GetCount());
+		// The bits counter: one bit of enemy 1, shown as a small icon with the first grade when the blast ends.
+		Assert.Equal(1, BitsCounter.GetCounts()[0]);
+		WaitFor(() => BitsCounter.IsCommit(), 1);
+		Assert.Single(Host.Objects(), o => o.name.StartsWith("UI_Bits_S_001") && !o.GetComponent<UIButton>().IsHidden());
+		Assert.True(Host.Objects().Single(o => o.name.StartsWith("UI_Good")).activeInHierarchy);
+		WaitFor(() => !aEnemy.gameObject.activeInHierarchy, 3.5f);
+	}
+
+	[Fact]
+	public void OneBlastOnAGroupChainsACombo_PaysItsBonusAndStartsTheFever()
+	{
+		StartBattle(1);
+		WaitFor(() => Enemies().Count(e => e.GetState() == ENEMY_STATE.ATTACK) == 4, 15);
+		EnemyController[] aGroup = Enemies();
+		TapAt(aGroup.Aggregate(Vector3.zero, (a, e) => a + e.transform.position) / 4);
+		WaitFor(() => aGroup.All(e => e.IsDead()), 3);
+		Assert.Equal(4, ComboCounter.GetCount());
+		Assert.Equal(10 + 11 + 12 + 13, Coin.GetPoolCount(), 3);
+		Wait(0.1f);
+		Assert.True(ComboCounter.IsFever());
+		Assert.Contains(Host.Objects(), o => o.name.StartsWith("Effect_Fever"));
+		// In the fever a shot costs no attack points.
+		DragonController aDragon = BattleManager.GetDragonParty().GetAcctiveDragon();
+		float aPoint = aDragon.GetRemainingAttackPoint();
+		TapAt(Vector3.back * 3.5f);
+		Assert.Single(Host.Objects(), o => o.GetComponent<Shell>() != null);
+		Assert.True(aDragon.GetRemainingAttackPoint() >= aPoint);
+	}
+}
