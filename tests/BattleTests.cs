@@ -18,7 +18,7 @@ public class BattleTests : GameTest
 		Tap("Start");
 		Wait(6);
 		Tap("Start");
-		WaitFor(() => BattleManager.IsBattle(), 10);
+		WaitFor(() => BattleManager.IsBattle() && !SceneManager.IsChangeScene(), 10);
 		Assert.Equal(Game.Scene.BATTLE, SceneManager.GetCurrentScene());
 		Assert.False(BattleManager.IsTutorial());
 	}
@@ -106,5 +106,108 @@ public class BattleTests : GameTest
 		TapAt(Vector3.back * 3.5f);
 		Assert.Single(Host.Objects(), o => o.GetComponent<Shell>() != null);
 		Assert.True(aDragon.GetRemainingAttackPoint() >= aPoint);
+	}
+
+	[Fact]
+	public void TappingADragonSwitchesIt_IceSlowsAWalkerAndAcidPoisonsAGroupToDeath()
+	{
+		StartBattle(1);
+		Wait(0.1f);
+		EnemyController aEnemy = Assert.Single(Enemies());
+		DragonParty aParty = BattleManager.GetDragonParty();
+		TapAt(new Vector3(0, 2.5f, -1.5f));
+		Assert.Equal(Dragon.ELEMENT.ICE, aParty.GetAcctiveDragon().GetParam().Element);
+		Assert.Equal(new Vector3(0, 5, -1.5f), Host.Objects().Single(o => o.name.StartsWith("ActiveCursor")).transform.position);
+		Wait(1);
+		// Aimed where the walker will be when the lobbed shot lands.
+		Vector3 p = aEnemy.transform.position;
+		TapAt(p + (Vector3.back * 2.3f - p).normalized * 1.5f);
+		WaitFor(() => aEnemy.GetSlowRate() == 0.5f, 3);
+		Assert.False(aEnemy.IsDead());
+		Wait(0.1f);
+		p = aEnemy.transform.position;
+		Wait(1);
+		Assert.Equal(0.5f, Vector3.Distance(p, aEnemy.transform.position), 1);
+		Wait(2.1f);
+		Assert.Equal(1, aEnemy.GetSlowRate());
+
+		TapAt(new Vector3(1.5f, 2.5f, -1.5f));
+		Assert.Equal(Dragon.ELEMENT.ACID, aParty.GetAcctiveDragon().GetParam().Element);
+		WaitFor(() => Enemies().Count(e => e.GetState() == ENEMY_STATE.ATTACK) == 3, 15);
+		EnemyController[] aGroup = Enemies().Where(e => e != aEnemy).ToArray();
+		TapAt(aGroup.Aggregate(Vector3.zero, (a, e) => a + e.transform.position) / 3);
+		WaitFor(() => !Host.Objects().Any(o => o.GetComponent<Shell>() != null), 3);
+		Wait(2.5f);
+		Assert.DoesNotContain(aGroup, e => e.IsDead());
+		Wait(0.6f);
+		Assert.All(aGroup, e => Assert.True(e.IsDead()));
+	}
+
+	[Fact]
+	public void SpeedFastDoublesTheBattleTimeUntilSpeedNomal_AndAPauseKeepsIt()
+	{
+		StartBattle(1);
+		Wait(0.1f);
+		EnemyController aEnemy = Assert.Single(Enemies());
+		Tap("SpeedFast");
+		Assert.Equal(2, Time.timeScale);
+		Assert.DoesNotContain("button SpeedFast", Screen());
+		Vector3 p = aEnemy.transform.position;
+		Wait(1);
+		Assert.Equal(2, Vector3.Distance(p, aEnemy.transform.position), 1);
+		Tap("Pause");
+		Wait(1);
+		Tap("Resume");
+		Wait(1);
+		Assert.Equal(2, Time.timeScale);
+		Tap("SpeedNomal");
+		Assert.Equal(1, Time.timeScale);
+		Assert.Contains("button SpeedFast", Screen());
+	}
+
+	[Fact]
+	public void PauseStopsTheBattle_ResumeGoesOn_RetryRestartsTheStage_QuitGameAsksAndLeaves()
+	{
+		StartBattle(1);
+		Wait(0.1f);
+		EnemyController aEnemy = Assert.Single(Enemies());
+		Tap("Pause");
+		Wait(1);
+		Assert.True(IsBoot("Menu_Pause"));
+		Assert.True(BattleManager.IsPause());
+		Assert.Equal(0, Time.timeScale);
+		Vector3 p = aEnemy.transform.position;
+		Wait(1);
+		Assert.Equal(p, aEnemy.transform.position);
+		Tap("Resume");
+		Wait(1);
+		Assert.False(BattleManager.IsPause());
+		Assert.NotEqual(p, aEnemy.transform.position);
+
+		WaitFor(() => BattleManager.GetHitPoint() < 100, 8);
+		BattleManager aBattle = BattleManager.GetInstance();
+		Tap("Pause");
+		Wait(1);
+		Tap("Retry");
+		Wait(1);
+		Assert.Contains("Restart", Screen());
+		Tap("No");
+		Wait(1);
+		Assert.True(BattleManager.IsPause());
+		Tap("Retry");
+		Wait(1);
+		Tap("Yes");
+		WaitFor(() => BattleManager.GetInstance() != aBattle && BattleManager.IsBattle() && !SceneManager.IsChangeScene(), 10);
+		Assert.Equal(100, BattleManager.GetHitPoint());
+		Assert.Equal(1, Time.timeScale);
+
+		Tap("Pause");
+		Wait(1);
+		Tap("QuitGame");
+		Wait(1);
+		Tap("Yes");
+		Wait(6);
+		Assert.Equal(Game.Scene.BRIEFING, SceneManager.GetCurrentScene());
+		Assert.True(IsBoot("Menu_StageSelect"));
 	}
 }
