@@ -13,6 +13,7 @@ public class BattleTests : GameTest
 		PlayerPrefs.SetInt("DB_Count", 0);
 		PlayerPrefs.SetInt("ST_CurrentID", iStage);
 		PlayerPrefs.SetInt("ST_LatestID", iStage);
+		UnityEngine.Random.seed = 1;
 		foreach (string p in iPrefs) PlayerPrefs.SetInt(p.Split('=')[0], int.Parse(p.Split('=')[1]));
 		Boot();
 		Tap("Start");
@@ -209,5 +210,59 @@ public class BattleTests : GameTest
 		Wait(6);
 		Assert.Equal(Game.Scene.BRIEFING, SceneManager.GetCurrentScene());
 		Assert.True(IsBoot("Menu_StageSelect"));
+	}
+
+	[Fact]
+	public void TheEarthSpikeGimmickStrikesTheFieldByItselfAndDefeatsEnemies()
+	{
+		StartBattle(1, "EarthSpike_CustomRank=1", "EarthSpike_IsActive=1", "Tower_CustomRank=5");
+		Func<Attack_EarthSpike[]> aSpikes = () => Host.Objects().Select(o => o.GetComponent<Attack_EarthSpike>()).Where(a => a != null).ToArray();
+		WaitFor(() => aSpikes().Length > 0, 10);
+		Assert.InRange(BattleManager.GetStageController().GetSeconds(), 8, 9.6f);
+		Assert.All(aSpikes(), a => Assert.Equal(10, a.GetPower()));
+		Assert.All(aSpikes(), a => Assert.True(Mathf.Abs(a.transform.position.x) <= 3 && a.transform.position.z >= -7 && a.transform.position.z <= -3));
+		WaitFor(() => BitsCounter.GetTotalCount() > 0, 40);
+		Assert.InRange(aSpikes().Length, 1, 2);
+	}
+
+	[Fact]
+	public void ACannonEnemyStopsAfarAndShellsTheTower()
+	{
+		StartBattle(5);
+		Wait(0.1f);
+		EnemyController aCannon = Assert.Single(Enemies());
+		Assert.Equal(Enemy.TYPE.CANNON, aCannon.GetEnemyType());
+		WaitFor(() => aCannon.GetState() == ENEMY_STATE.ATTACK, 6);
+		Assert.InRange(Vector3.Distance(aCannon.transform.position, Vector3.back * 2.3f), 5.3f, 5.5f);
+		WaitFor(() => Host.Objects().Any(o => o.GetComponent<Attack_EnemyShell>() != null), 4.1f);
+		Assert.Equal(100, BattleManager.GetHitPoint());
+		WaitFor(() => BattleManager.GetHitPoint() < 100, 3);
+		Assert.Equal(100 - 3 * 1.4f, BattleManager.GetHitPoint(), 3);
+		Assert.DoesNotContain(Host.Objects(), o => o.GetComponent<Attack_EnemyShell>() != null);
+	}
+
+	[Fact]
+	public void AirborneEnemiesDropUnderParachutes_AShotKnocksThemDownUnhurtAndTheyLandAndWalk()
+	{
+		StartBattle(8);
+		WaitFor(() => Enemies().Count(e => e.GetState() == ENEMY_STATE.AIRBORNE) == 3, 8);
+		EnemyController[] aAir = Enemies().Where(e => e.GetState() == ENEMY_STATE.AIRBORNE).OrderBy(e => e.transform.position.x).ToArray();
+		Assert.Equal(3, Host.Objects().Count(o => o.GetComponent<Parachute>() != null));
+		Assert.All(aAir, e => Assert.Equal(0.7f, e.transform.position.y, 1));
+		Assert.All(aAir, e => Assert.Equal(-7, e.transform.position.z, 1));
+		Wait(1);
+		Assert.All(aAir, e => Assert.Equal(0.6f, e.transform.position.y, 1));
+		// A shot under the left two (side by side) takes them out of their parachutes; the blast does them no harm.
+		TapAt(new Vector3(aAir[0].transform.position.x, 0, -7));
+		WaitFor(() => aAir[0].GetState() == ENEMY_STATE.WALK, 3);
+		Wait(0.1f);
+		Assert.All(aAir.Take(2), e => Assert.True(e.GetState() == ENEMY_STATE.WALK && !e.IsDead() && e.transform.position.y == 0));
+		Assert.Equal(ENEMY_STATE.AIRBORNE, aAir[2].GetState());
+		Assert.Single(Host.Objects(), o => o.GetComponent<Parachute>() != null);
+		WaitFor(() => aAir[2].GetState() != ENEMY_STATE.AIRBORNE, 6);
+		Assert.Equal(ENEMY_STATE.WALK, aAir[2].GetState());
+		Assert.InRange(aAir[2].transform.position.y, 0, 0.08f);
+		Wait(1);
+		Assert.DoesNotContain(Host.Objects(), o => o.GetComponent<Parachute>() != null);
 	}
 }

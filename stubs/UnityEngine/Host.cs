@@ -19,18 +19,24 @@ namespace UnityEngine
 		public static void Frame(float step)
 		{
 			Time.Advance(step);
+			StartPending();
+			Physics.Step(Time.deltaTime);
+			foreach (Component c in LiveComponents()) if (c.mStarted && c.Runs) c.Call("Update");
+			Coroutine.Pass();
+			StartPending();	// as in Unity, what came alive during Update starts before its first LateUpdate
+			foreach (Component c in LiveComponents()) if (c.mStarted && c.Runs) c.Call("LateUpdate");
+			Object.ProcessDestroys();
+			Input.EndFrame();
+		}
+
+		static void StartPending()
+		{
 			foreach (Component c in LiveComponents()) {
 				if (c.mStarted || !c.Runs) continue;
 				c.mStarted = true;
 				var routine = c.Call("Start") as IEnumerator;
 				if (routine != null && c is MonoBehaviour) ((MonoBehaviour)c).StartCoroutine(routine);
 			}
-			Physics.Step(Time.deltaTime);
-			foreach (Component c in LiveComponents()) if (c.mStarted && c.Runs) c.Call("Update");
-			Coroutine.Pass();
-			foreach (Component c in LiveComponents()) if (c.mStarted && c.Runs) c.Call("LateUpdate");
-			Object.ProcessDestroys();
-			Input.EndFrame();
 		}
 
 		// Every live object, for the host's screen.
