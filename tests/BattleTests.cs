@@ -226,7 +226,7 @@ public class BattleTests : GameTest
 	}
 
 	[Fact]
-	public void ACannonEnemyStopsAfarAndShellsTheTower()
+	public void ACannonEnemyStopsAfarAndShellsTheTower_ShotsStillReachIt()
 	{
 		StartBattle(5);
 		Wait(0.1f);
@@ -239,6 +239,13 @@ public class BattleTests : GameTest
 		WaitFor(() => BattleManager.GetHitPoint() < 100, 3);
 		Assert.Equal(100 - 3 * 1.4f, BattleManager.GetHitPoint(), 3);
 		Assert.DoesNotContain(Host.Objects(), o => o.GetComponent<Attack_EnemyShell>() != null);
+		// It stands at the left edge of the screen, still in reach: three fire blasts (10 each) take its 20 x 1.4 HP.
+		for (int i = 0; i < 3; i++)
+		{
+			TapAt(aCannon.transform.position);
+			Wait(0.6f);
+		}
+		WaitFor(() => aCannon.IsDead(), 3);
 	}
 
 	[Fact]
@@ -264,5 +271,86 @@ public class BattleTests : GameTest
 		Assert.InRange(aAir[2].transform.position.y, 0, 0.08f);
 		Wait(1);
 		Assert.DoesNotContain(Host.Objects(), o => o.GetComponent<Parachute>() != null);
+	}
+
+	// Rules: what the stage's waves really send is the appearance count the combo and the result rest on.
+	[Fact]
+	public void TheAppearanceCountOfAStageIsWhatItsWavesSend()
+	{
+		Assert.Equal(5, StageController.CalcAppearanceCount(Stages.GetStage(1)));
+		StartBattle(5);
+		BattleManager.SetPauseEnemy(true);
+		Tap("SpeedFast");
+		StageController aStage = BattleManager.GetStageController();
+		Assert.Equal(1 + 7 * 2 + 1 + 3, aStage.GetMaxAppearanceCount());
+		WaitFor(() => aStage.IsFinish(), 20);
+		Assert.Equal(aStage.GetMaxAppearanceCount(), EnemyPool.GetActiveCount());
+		Assert.Equal(aStage.GetMaxAppearanceCount(), Enemies().Length);
+		Assert.All(Stages.GetStages(), st => Assert.True(StageController.CalcAppearanceCount(st) > 0));
+	}
+
+	[Fact]
+	public void DamageFollowsElementRatesAndStageAbility_CountsADefeatOnce_IceSlowsForAWhile_AcidTicks()
+	{
+		StartBattle(3);
+		Func<int, EnemyController> aNew = id => EnemyPoints.GenerateEnemy(global::Enemies.GetEnemy(id), 10, false).GetComponent<EnemyController>();
+		// Enemy 2 on stage 3: HP 8 x 1.2, fire x1.5, acid x0.8; 12 coins x 1.1.
+		EnemyController a = aNew(2);
+		Assert.False(a.Damage(6, Dragon.ELEMENT.ACID));
+		Assert.False(a.Damage(3, Dragon.ELEMENT.FIRE));
+		Assert.False(a.Damage(0.2f, 1));
+		Assert.True(a.Damage(0.2f, 1));
+		Assert.True(a.Damage(10, Dragon.ELEMENT.FIRE));
+		Assert.Equal(1, BitsCounter.GetCounts()[1]);
+		Assert.Equal(1, ComboCounter.GetCount());
+		Assert.Equal(12 * 1.1f, Coin.GetPoolCount(), 3);
+
+		// Enemy 3: HP 30 x 1.2, ice x1.2, acid x1.5; the ice dragon slows to 0.5 for 3 s, the acid one ticks 2 a second for 4 s.
+		EnemyController b = aNew(3), c = aNew(3);
+		Assert.False(b.Damage(10, Dragon.ELEMENT.ICE));
+		Assert.Equal(0.5f, b.GetSlowRate());
+		Assert.False(c.Damage(10, Dragon.ELEMENT.ACID));
+		Assert.Equal(1, c.GetSlowRate());
+		Wait(2.9f);
+		Assert.Equal(0.5f, b.GetSlowRate());
+		Wait(0.5f);
+		Assert.Equal(1, b.GetSlowRate());
+		Assert.False(b.Damage(23.9f, 1));
+		Assert.True(b.Damage(0.2f, 1));
+		Assert.False(c.Damage(36 - 15 - 3 * 3 - 0.1f, 1));
+		Assert.True(c.Damage(0.2f, 1));
+	}
+
+	[Fact]
+	public void ComboBonusGrowsWithTheChain_TheChainLapses_FeverComesAtFortyPercent_ABigBitsCommitFeedsIt()
+	{
+		Assert.Equal(new[] { 1, 1.1f, 1.2f, 2, 2 }, new[] { 1, 2, 3, 10, 25 }.Select(n => ComboBonuses.GetBonusRate(n)));
+		StartBattle(1);
+		ComboCounter.SetMaxAppearanceCount(10);
+		Assert.Equal(new[] { 1, 1.1f, 1.2f }, new[] { 1, 1, 1 }.Select(n => ComboCounter.AddCount(n)));
+		Assert.Equal(0.75f, ComboCounter.CalcFeverRate());
+		Wait(3.1f);
+		Assert.Equal(0, ComboCounter.GetCount());
+		Assert.Equal(3, ComboCounter.GetMaxComboCount());
+		Assert.Equal(1, ComboCounter.AddCount(1));
+		Assert.False(ComboCounter.IsFever());
+		ComboCounter.AddCount(3);
+		Wait(0.1f);
+		Assert.True(ComboCounter.IsFever());
+		Assert.Equal(40, ComboCounter.GetFeverSeconds(), 0);
+		ComboCounter.AddCount(4);
+		Assert.Equal(0, ComboCounter.CalcFeverRate());
+		ComboCounter.SetFeverSeconds(0);
+
+		BitsCounter.AddCount(1, 9);
+		BitsCounter.Commit(true);
+		Assert.Equal(9, Host.Objects().Count(o => o.name.StartsWith("UI_Bits_S_001") && !o.GetComponent<UIButton>().IsHidden()));
+		Assert.Equal(0, ComboCounter.CalcFeverRate());
+		BitsCounter.AddCount(3, 12);
+		BitsCounter.AddCount(1, 3);
+		BitsCounter.Commit(true);
+		Assert.Equal(new[] { 1, 2 }, new[] { "UI_Bits_L_003", "UI_Bits_S_003" }.Select(n => Host.Objects().Count(o => o.name.StartsWith(n) && !o.GetComponent<UIButton>().IsHidden())));
+		Assert.True(Host.Objects().Single(o => o.name.StartsWith("UI_Strike")).activeInHierarchy);
+		Assert.Equal(1, ComboCounter.CalcFeverRate());
 	}
 }
