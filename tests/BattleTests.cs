@@ -101,8 +101,9 @@ public class BattleTests : GameTest
 		Wait(0.1f);
 		Assert.True(ComboCounter.IsFever());
 		Assert.Contains(Host.Objects(), o => o.name.StartsWith("Effect_Fever"));
-		// In the fever a shot costs no attack points.
 		DragonController aDragon = BattleManager.GetDragonParty().GetAcctiveDragon();
+		Assert.All(BattleManager.GetDragonParty().GetDragons().Where(d => d != aDragon), d => Assert.True(d.GetComponent<Animation>().IsPlaying("fever000")));
+		// In the fever a shot costs no attack points.
 		float aPoint = aDragon.GetRemainingAttackPoint();
 		TapAt(Vector3.back * 3.5f);
 		Assert.Single(Host.Objects(), o => o.GetComponent<Shell>() != null);
@@ -201,6 +202,8 @@ public class BattleTests : GameTest
 		WaitFor(() => BattleManager.GetInstance() != aBattle && BattleManager.IsBattle() && !SceneManager.IsChangeScene(), 10);
 		Assert.Equal(100, BattleManager.GetHitPoint());
 		Assert.Equal(1, Time.timeScale);
+		Assert.True(BattleManager.GetStageController().GetSeconds() < 1);
+		Assert.Single(Enemies());
 
 		Tap("Pause");
 		Wait(1);
@@ -277,8 +280,8 @@ public class BattleTests : GameTest
 	[Fact]
 	public void TheAppearanceCountOfAStageIsWhatItsWavesSend()
 	{
-		Assert.Equal(5, StageController.CalcAppearanceCount(Stages.GetStage(1)));
 		StartBattle(5);
+		Assert.Equal(5, StageController.CalcAppearanceCount(Stages.GetStage(1)));
 		BattleManager.SetPauseEnemy(true);
 		Tap("SpeedFast");
 		StageController aStage = BattleManager.GetStageController();
@@ -324,8 +327,8 @@ public class BattleTests : GameTest
 	[Fact]
 	public void ComboBonusGrowsWithTheChain_TheChainLapses_FeverComesAtFortyPercent_ABigBitsCommitFeedsIt()
 	{
-		Assert.Equal(new[] { 1, 1.1f, 1.2f, 2, 2 }, new[] { 1, 2, 3, 10, 25 }.Select(n => ComboBonuses.GetBonusRate(n)));
 		StartBattle(1);
+		Assert.Equal(new[] { 1, 1.1f, 1.2f, 2, 2 }, new[] { 1, 2, 3, 10, 25 }.Select(n => ComboBonuses.GetBonusRate(n)));
 		ComboCounter.SetMaxAppearanceCount(10);
 		Assert.Equal(new[] { 1, 1.1f, 1.2f }, new[] { 1, 1, 1 }.Select(n => ComboCounter.AddCount(n)));
 		Assert.Equal(0.75f, ComboCounter.CalcFeverRate());
