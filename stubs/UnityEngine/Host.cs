@@ -23,13 +23,11 @@ namespace UnityEngine
 			Physics.Step(Time.deltaTime);
 			foreach (Component c in LiveComponents()) if (c.mStarted && c.Runs) c.Call("Update");
 			Coroutine.Pass();
+			StartPending();	// as in Unity, what came alive during Update starts before its first LateUpdate
 			foreach (Component c in LiveComponents()) if (c.mStarted && c.Runs) c.Call("LateUpdate");
 			Object.ProcessDestroys();
 			Input.EndFrame();
 		}
-
-		// Every live object, for the host's screen.
-		public static GameObject[] Objects() { return GameObject.sLive.ToArray(); }
 
 		static void StartPending()
 		{
@@ -40,6 +38,9 @@ namespace UnityEngine
 				if (routine != null && c is MonoBehaviour) ((MonoBehaviour)c).StartCoroutine(routine);
 			}
 		}
+
+		// Every live object, for the host's screen.
+		public static GameObject[] Objects() { return GameObject.sLive.ToArray(); }
 
 		public static void SetMouse(Vector3 screenPosition) { Input.sMouse = screenPosition; }
 
