@@ -1,4 +1,4 @@
-// Stand-in for Unity (UnityEngine): Debug, Application, Screen, Time, Input, Touch and the small enums.
+// Stand-in for Unity (UnityEngine): Debug, Application, Screen, Time, Input and the small enums.
 using System;
 using System.Collections.Generic;
 
@@ -6,7 +6,6 @@ namespace UnityEngine
 {
 	public static class Debug
 	{
-		public static void Log(object message) { Console.WriteLine(message); }
 		public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
 		public static void LogError(object message) { Console.WriteLine("Error: " + message); }
 	}
@@ -64,17 +63,8 @@ namespace UnityEngine
 		public static bool GetMouseButtonDown(int button) { return button == 0 && sDown; }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && sUp; }
 		public static bool GetKeyDown(KeyCode key) { return sKeys.Contains(key); }
-		public static int touchCount { get { return 0; } }
 
 		internal static void EndFrame() { sDown = sUp = false; sKeys.Clear(); }
-	}
-
-	public struct Touch
-	{
-		public Vector2 position { get; internal set; }
-		public Vector2 deltaPosition { get; internal set; }
-		public TouchPhase phase { get; internal set; }
-		public int fingerId { get; internal set; }
 	}
 
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
