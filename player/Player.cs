@@ -52,7 +52,13 @@ public static class Player
 	public static GameObject[] Buttons()
 	{
 		return Host.Objects().Where(o => o.activeInHierarchy && o.layer == (int)Game.Layer.UI
-			&& o.GetComponent<ELEZ_ButtonAction>() != null && !IsHidden(o) && Menu(o) != null && Menu(o).IsBoot() && IsReached(o)).ToArray();
+			&& o.GetComponent<ELEZ_ButtonAction>() != null && !IsHidden(o) && Menu(o) is ELEZ_Menu m && m.IsBoot() && IsReached(o)).ToArray();
+	}
+
+	// The booted menus on screen.
+	public static ELEZ_Menu[] Menus()
+	{
+		return Host.Objects().Where(o => o.activeInHierarchy).Select(o => o.GetComponent<ELEZ_Menu>()).Where(m => m != null && m.IsBoot()).ToArray();
 	}
 
 	static bool IsReached(GameObject iObject)
@@ -83,15 +89,7 @@ public static class Player
 		return (aButton != null && aButton.IsHidden()) || aCollider == null || !aCollider.enabled;
 	}
 
-	static ELEZ_Menu Menu(GameObject iObject)
-	{
-		for (Transform t = iObject.transform; t != null; t = t.parent)
-		{
-			ELEZ_Menu aMenu = t.GetComponent<ELEZ_Menu>();
-			if (aMenu != null) return aMenu;
-		}
-		return null;
-	}
+	static ELEZ_Menu Menu(GameObject iObject) { return iObject.transform.GetComponentInParent<ELEZ_Menu>(); }
 
 	// The screen point of a UI object, seen through the UI camera.
 	public static Vector2 ScreenPoint(GameObject iObject)
@@ -113,14 +111,14 @@ public static class Player
 	{
 		var s = new System.Text.StringBuilder();
 		s.AppendLine("scene: " + SceneManager.GetCurrentScene());
-		foreach (GameObject o in Host.Objects().Where(o => o.activeInHierarchy && o.GetComponent<ELEZ_Menu>() != null && o.GetComponent<ELEZ_Menu>().IsBoot()))
+		GameObject[] aButtons = Buttons();
+		foreach (ELEZ_Menu m in Menus())
 		{
-			s.AppendLine("menu " + o.name);
-			foreach (SpriteText t in o.GetComponentsInChildren<SpriteText>())
-				if (!t.IsHidden() && !string.IsNullOrEmpty(t.Text) && IsOnScreen(t.gameObject) && Menu(t.gameObject) == o.GetComponent<ELEZ_Menu>())
+			s.AppendLine("menu " + m.name);
+			foreach (SpriteText t in m.GetComponentsInChildren<SpriteText>())
+				if (!t.IsHidden() && !string.IsNullOrEmpty(t.Text) && IsOnScreen(t.gameObject) && Menu(t.gameObject) == m)
 					s.AppendLine("  text " + t.name + ": " + t.Text.Replace("\n", " / "));
-			GameObject[] aButtons = Buttons();
-			foreach (GameObject b in aButtons.Where(b => Menu(b) == o.GetComponent<ELEZ_Menu>()))
+			foreach (GameObject b in aButtons.Where(b => Menu(b) == m))
 			{
 				Vector2 p = ScreenPoint(b);
 				string aName = aButtons.Count(c => c.name == b.name) > 1 && b.transform.parent != null ? b.transform.parent.name + "/" + b.name : b.name;

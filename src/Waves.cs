@@ -16,7 +16,7 @@ public class Waves : EL_XMLImportSingleton<Waves>
     /***********************************************************************/
     public static Wave GetWave( int iID )
     {
-        return sWaveMap.ContainsKey( iID ) ? sWaveMap.Get( iID ) : null;
+        return sWaveMap.Get( iID );
     }
 
     /***********************************************************************/

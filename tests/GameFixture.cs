@@ -48,7 +48,7 @@ public abstract class GameTest : IDisposable
 
 	protected static bool IsBoot(string iMenu)
 	{
-		return Host.Objects().Any(o => o.name == iMenu && o.activeInHierarchy && o.GetComponent<ELEZ_Menu>() != null && o.GetComponent<ELEZ_Menu>().IsBoot());
+		return Player.Menus().Any(m => m.name == iMenu);
 	}
 
 	protected static string Screen() { return Player.Screen_(); }

@@ -18,8 +18,7 @@ public class ELEZ_ButtonAction : MonoBehaviour
 	{
 		ELEZ_Button button = GetComponent<ELEZ_Button>();
 		if( button != null && button.IsHidden() ) { return; }
-		ELEZ_Menu menu = null;
-		for( Transform t = transform; t != null && menu == null; t = t.parent ) { menu = t.GetComponent<ELEZ_Menu>(); }
+		ELEZ_Menu menu = GetComponentInParent<ELEZ_Menu>();
 		if( menu == null || !menu.IsEnable() ) { return; }
 		ELEZ_ButtonAction caller = this;
 		if( this is ELEZ_ButtonGroup ) { ( (ELEZ_ButtonGroup)this ).mCaller = this; }

@@ -8,15 +8,7 @@ namespace UnityEngine
 		public bool enabled = true;
 		public bool isTrigger = false;
 
-		public Rigidbody attachedRigidbody {
-			get {
-				for( Transform t = transform; t != null; t = t.parent ) {
-					Rigidbody r = t.GetComponent<Rigidbody>();
-					if( r != null ) { return r; }
-				}
-				return null;
-			}
-		}
+		public Rigidbody attachedRigidbody { get { return GetComponentInParent<Rigidbody>(); } }
 
 		// The world shape: a sphere (radius >= 0) or an oriented box (axes and half sizes).
 		internal struct Shape

@@ -21,6 +21,15 @@ namespace UnityEngine
 		public T GetComponentInChildren<T>() where T : Component { return mGameObject.GetComponentInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>() where T : Component { return mGameObject.GetComponentsInChildren<T>(); }
 
+		public T GetComponentInParent<T>() where T : Component
+		{
+			for (Transform t = transform; t != null; t = t.parent) {
+				T c = t.GetComponent<T>();
+				if (c != null) return c;
+			}
+			return null;
+		}
+
 		public void BroadcastMessage(string methodName, SendMessageOptions options) { mGameObject.BroadcastMessage(methodName, null, options); }
 
 		public Animation animation { get { return GetComponent<Animation>(); } }
