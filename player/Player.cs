@@ -112,12 +112,18 @@ public static class Player
 		var s = new System.Text.StringBuilder();
 		s.AppendLine("scene: " + SceneManager.GetCurrentScene());
 		GameObject[] aButtons = Buttons();
+		foreach (UI_Loading l in Host.Objects().Where(o => o.activeInHierarchy).Select(o => o.GetComponent<UI_Loading>()).Where(l => l != null))
+		{
+			s.AppendLine("loading screen");
+			Texts(s, l.gameObject, null);
+		}
 		foreach (ELEZ_Menu m in Menus())
 		{
 			s.AppendLine("menu " + m.name);
-			foreach (SpriteText t in m.GetComponentsInChildren<SpriteText>())
-				if (!t.IsHidden() && !string.IsNullOrEmpty(t.Text) && IsOnScreen(t.gameObject) && Menu(t.gameObject) == m)
-					s.AppendLine("  text " + t.name + ": " + t.Text.Replace("\n", " / "));
+			Texts(s, m.gameObject, m);
+			foreach (ELEZ_Gauge g in m.GetComponentsInChildren<ELEZ_Gauge>())
+				if (Menu(g.gameObject) == m && g.GetLength(1f) > 0f)
+					s.AppendLine(string.Format(CultureInfo.InvariantCulture, "  gauge {0}: {1:0.00}", g.name, (g.GetEnd() - g.GetStart()).x / g.GetLength(1f)));
 			foreach (GameObject b in aButtons.Where(b => Menu(b) == m))
 			{
 				Vector2 p = ScreenPoint(b);
@@ -127,6 +133,14 @@ public static class Player
 		}
 		s.Append("coins: " + Coin.Get());
 		return s.ToString();
+	}
+
+	// The visible texts under iRoot that belong to iMenu (null: to no menu).
+	static void Texts(System.Text.StringBuilder s, GameObject iRoot, ELEZ_Menu iMenu)
+	{
+		foreach (SpriteText t in iRoot.GetComponentsInChildren<SpriteText>())
+			if (!t.IsHidden() && !string.IsNullOrEmpty(t.Text) && IsOnScreen(t.gameObject) && Menu(t.gameObject) == iMenu)
+				s.AppendLine("  text " + t.name + ": " + t.Text.Replace("\n", " / "));
 	}
 
 	// Runs one typed command; false when the run ends.
