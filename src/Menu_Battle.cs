@@ -145,6 +145,12 @@ public class Menu_Battle : ELEZ_Menu
             UI_Manager.ResolutionAdjustment();
             return ;
         }
+
+        if (iButton.name == "Debug")
+        {
+            GameDebug.BootDebugMenu(this.gameObject);
+            return;
+        }
     }
 
     /// <summary>

@@ -114,7 +114,8 @@ public class ResultTests : GameTest
 	{
 		ToBattle(21);	// the last stage
 		Func<bool> aFeverShown = () => Host.Objects().Any(o => o.name.StartsWith("Effect_Fever") && o.activeInHierarchy);
-		GameDebug.BootDebugMenu(null);	// the debug menu: Fever adds ten seconds, Win settles the battle
+		WaitFor(() => Ready("Menu_Battle"), 5);
+		Tap("Debug");	// the debug menu: Fever adds ten seconds, Win settles the battle
 		WaitFor(() => Ready("Menu_Debug"), 5);
 		Assert.Equal(0f, Time.timeScale);
 		Tap("Fever");
@@ -122,7 +123,7 @@ public class ResultTests : GameTest
 		Tap("Back");
 		WaitFor(aFeverShown, 1);
 		Assert.True(ComboCounter.IsFever() && Time.timeScale == 1f);
-		GameDebug.BootDebugMenu(null);
+		Tap("Debug");
 		WaitFor(() => Ready("Menu_Debug"), 5);
 		Tap("Win");
 		Assert.False(aFeverShown());
@@ -180,13 +181,15 @@ public class ResultTests : GameTest
 		Tap("DebugRender");
 		WaitFor(() => !IsBoot("Menu_DebugRender"), 2);
 
-		Tap("ResetGame");	// (stops before the briefing tutorial it leads to starts)
+		Tap("ResetGame");	// the briefing, with no title menu left over it
 		Assert.False(IsBoot("Menu_Debug"));
 		Assert.True(SceneManager.IsChangeScene());
 		Assert.Equal(0, Coin.Get());
 		Assert.Equal(1, Stages.GetLatestStageID());
 		Assert.Equal(0, PlayerPrefs.GetInt("Coin_Count", -1));
 		Assert.Equal(1f, Time.timeScale);
+		Wait(8);
+		Assert.True(IsBoot("Menu_StageSelect") && !IsBoot("Menu_Option"), Screen());
 	}
 
 	static Dragon.ELEMENT Active() { return BattleManager.GetDragonParty().GetAcctiveDragon().GetParam().Element; }

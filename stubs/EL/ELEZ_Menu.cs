@@ -40,6 +40,7 @@ public class ELEZ_Menu : MonoBehaviour
 	public virtual void Terminate()
 	{
 		if( !mIsBoot || mPhase == Phase.DISMISS ) { return; }
+		if( mChild != null ) { mChild.Terminate(); }	// an open child goes with its parent
 		mPhase = Phase.DISMISS;
 		mIsEnable = false;
 		mUntil = Time.realtimeSinceStartup;
