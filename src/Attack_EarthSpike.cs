@@ -49,14 +49,15 @@ public class Attack_EarthSpike : Attack
 		m_SphereCollider	= GetComponent<SphereCollider>();
 		
 		// ExplosionID is a float here; the "00" format still pads it, e.g. 5 gives
-		// "Explosion_05_001". The effect spawns as soon as the spike starts and is never given a
-		// destroy timer.
+		// "Explosion_05_001". The effect spawns as soon as the spike starts and, as the bomb's,
+		// destroys itself after 3.8 s.
 		string path	= string.Format ("Explosions/Explosion_{0:00}_{1:000}", ExplosionID, 1);
 
 		Transform loadObject = ResourceManager.Load<Transform>( path );
 		Transform explode = SceneManager.Instantiate( loadObject ) ;
 		loadObject	= null;
 		
+		Destroy( explode.gameObject, 3.8f );
 		explode.position = transform.position;
 		
 		SoundManager.Play( SE.EARTH_SPIKE );

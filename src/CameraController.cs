@@ -33,8 +33,8 @@ public class CameraController : MonoBehaviour
 	public bool IsFinish()
 		{
 			// Exact comparison is reliable because Update clamps the remaining time to exactly 0
-			// with Mathf.Max. A quake created with zero seconds is finished before its first
-			// update.
+			// with Mathf.Max. A quake created with zero seconds is finished at once and is
+			// removed after its first update, which gives no offset.
 			return ( mRemainingSeconds == 0 );
 		}
 
@@ -64,8 +64,8 @@ public class CameraController : MonoBehaviour
 					break;
 			}
 			// Linear fade-out: with 0.5 s remaining of a 1 s quake the offset is halved. A
-			// zero-second quake would divide by zero here.
-			mOffset *= ( mRemainingSeconds / mSeconds );
+			// zero-second quake gives no offset.
+			mOffset *= ( mSeconds > 0.0f ) ? ( mRemainingSeconds / mSeconds ) : 0.0f;
 			mRemainingSeconds = Mathf.Max( mRemainingSeconds - 1.0f / 30.0f, 0.0f );
 		}
 	}
@@ -105,7 +105,7 @@ public class CameraController : MonoBehaviour
 		mTrace = iTrace;
 		if ( mTrace != null )
 		{
-			SetTraceOffset( mTrace.position - mTransform.position );
+			SetTraceOffset( mTransform.position - mTrace.position );
 		}
 	}
 
@@ -249,7 +249,7 @@ public class CameraController : MonoBehaviour
 		mQuakes                 = new List<QuakeParameter>();
 		
 		// The default follow target is a new root object. It starts at the world origin, so the
-		// initial offset equals the camera's own position negated.
+		// initial offset equals the camera's own position.
 		mDefaultTrace           = ( new GameObject( "CameraRootPosition") ).transform;
 		SetTrace( mDefaultTrace );
 	}

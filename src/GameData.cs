@@ -97,11 +97,11 @@ public class GameData : EL_Singleton<GameData>
         DailyBonuses.SetPayableBonusIndex(GetInt(PREFIX_DAILY_BONUS, KEY_INDEX, 0));
         string dateString = GetString(PREFIX_DAILY_BONUS, KEY_LAST_DATE, null);
         // On first run the key is missing and null comes back, so the last bonus date is only set
-        // when a value was saved. DateTime.Parse reads the text with the current culture, the same
-        // one ToString in Save used to write it.
+        // when a value was saved. DateTime.Parse reads the text with the invariant culture, the same
+        // one ToString in Save used to write it, so a change of the device's language keeps it readable.
         if (null != dateString && dateString != string.Empty)
         {
-            DailyBonuses.SetLastBonusDate(DateTime.Parse(dateString));
+            DailyBonuses.SetLastBonusDate(DateTime.Parse(dateString, System.Globalization.CultureInfo.InvariantCulture));
         }
         
 
@@ -167,7 +167,7 @@ public class GameData : EL_Singleton<GameData>
         SetInt( PREFIX_ACHIEVEMENT, KEY_OBLITERATEBITSCOUNT, Achievement.GetObliterateBitsCount()   );
 
         // デイリーボーナス
-        SetString(PREFIX_DAILY_BONUS, KEY_LAST_DATE, DailyBonuses.GetLastBonusDate().ToString()  );
+        SetString(PREFIX_DAILY_BONUS, KEY_LAST_DATE, DailyBonuses.GetLastBonusDate().ToString(System.Globalization.CultureInfo.InvariantCulture)  );
         SetInt(PREFIX_DAILY_BONUS, KEY_COUNT, DailyBonuses.GetPayableBonusCount()   );
         SetInt(PREFIX_DAILY_BONUS, KEY_INDEX, DailyBonuses.GetPayableBonusIndex()   );
 

@@ -64,7 +64,7 @@ public class Menu_Credits : ELEZ_Menu
         // 画面上端を越えたら、画面下端の位置に戻す
         if(tmpPosition.y - area.Size.y > UI_Manager.BASED_RESOLUTION.y * 0.5f)
         {
-            tmpPosition.y = -Screen.height * 0.5f;
+            tmpPosition.y = -UI_Manager.BASED_RESOLUTION.y * 0.5f;
         }
 
         Scroll.localPosition = tmpPosition;

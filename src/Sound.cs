@@ -51,7 +51,7 @@ public class Sound : MonoBehaviour
     public void Stop( float iSeconds )
     {
         // Stops playback only after the fade to zero has finished; with zero seconds the volume
-        // drops at once but Stop waits for the next Update.
+        // drops and playback stops at once.
         SetVolume( 0.0f, iSeconds, true );
     }
     public void Destroy()
@@ -91,6 +91,11 @@ public class Sound : MonoBehaviour
             mVolumeFrom            = mVolumeTo;
             mIsChangeVolume        = false;
             UpdateVolume();
+            if( mIsStop )
+            {
+                mAudio.Stop();
+                mIsStop            = false;
+            }
         }
     }
     private float CalculateVolume()

@@ -88,4 +88,10 @@ public class Stage : EL_IDMapValue<int>
     {
         m_ScoreRank = iRank;
     }
+
+    // A copy of this stage, for the stages past the last defined one that reuse its data.
+    public Stage Clone()
+    {
+        return ( Stage )MemberwiseClone();
+    }
 }

@@ -55,7 +55,7 @@ public class Stages : EL_XMLImportSingleton<Stages>
     /***********************************************************************/
     public static void SetLatestStageID( int iID )
     {
-        sLatestStageID = Mathf.Min( iID, sMaxID );
+        sLatestStageID = iID;
     }
 
     /***********************************************************************/
@@ -80,8 +80,8 @@ public class Stages : EL_XMLImportSingleton<Stages>
         // stage, e.g. 100 stages over gives a factor of 1.01.
         if( iID > sMaxID )
         {
-            Stage aStage = sStageMap.Get( sMaxID );
-            // This changes the shared stage object, so repeated calls compound the increase.
+            // A copy is raised, so repeated calls do not compound and the last stage keeps its data.
+            Stage aStage = sStageMap.Get( sMaxID ).Clone();
             aStage.EnemyAbilityRate *= 1.0f + ( 0.0001f * ( iID - sMaxID ) );
             return aStage;
         }
@@ -119,8 +119,7 @@ public class Stages : EL_XMLImportSingleton<Stages>
     /***********************************************************************/
     public static bool IsStageMaxOver()
     {
-        // The latest ID is clamped on set, so this can only be true if the field reaches past the
-        // maximum another way.
+        // True once the last defined stage has been cleared.
         return sLatestStageID > sMaxID;
     }
 

@@ -48,6 +48,10 @@ public class UI_FeverIcon : MonoBehaviour
       rate = ComboCounter.GetFeverSeconds() / 40f;
     } else {
       rate = ComboCounter.CalcFeverRate();
+      // With no appearance count yet the rate is NaN; the icon then stays at the bottom.
+      if (float.IsNaN(rate)) {
+        rate = 0f;
+      }
 
       // フィーバー時以外でゲージの進捗具合でアニメのスピードを変える
       if (!float.IsNaN(rate) && rate >= 0.5f) {

@@ -27,7 +27,7 @@ public class UI_Slider : MonoBehaviour {
 							if ( EL_InputManager.GetTouch( out mTouch ) == false ) return;
 							if ( iIsAbsolute == true ) {
 								Vector2 mResolution = UI_Manager.BASED_RESOLUTION;
-								float mPosition = (mTouch.position.x - Screen.width*0.5f) * (Screen.width/mResolution.x);
+								float mPosition = (mTouch.position.x - Screen.width*0.5f) * (mResolution.x/Screen.width);
 								// Converts the touch to a gauge fraction; out-of-range results are
 								// clamped by SetValue.
 								mSamplingValue = (mPosition - (transform.position.x + Gauge.GetStart().x))/Gauge.GetLength(1.0f);

@@ -332,7 +332,9 @@ public class BattleTests : GameTest
 		ComboCounter.SetMaxAppearanceCount(10);
 		Assert.Equal(new[] { 1, 1.1f, 1.2f }, new[] { 1, 1, 1 }.Select(n => ComboCounter.AddCount(n)));
 		Assert.Equal(0.75f, ComboCounter.CalcFeverRate());
+		Transform aIcon = Host.Objects().First(o => o.name == "BitsIcon").transform;
 		Wait(3.1f);
+		Assert.True(aIcon.localPosition.y > 0, "the bits icon climbs the fever gauge");
 		Assert.Equal(0, ComboCounter.GetCount());
 		Assert.Equal(3, ComboCounter.GetMaxComboCount());
 		Assert.Equal(1, ComboCounter.AddCount(1));

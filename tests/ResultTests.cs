@@ -113,6 +113,7 @@ public class ResultTests : GameTest
 	public void ClearingTheLastStageShowsTheThankYouCreditsOnce()
 	{
 		ToBattle(21);	// the last stage
+		float aRate = Stages.GetStage(21).EnemyAbilityRate;
 		Func<bool> aFeverShown = () => Host.Objects().Any(o => o.name.StartsWith("Effect_Fever") && o.activeInHierarchy);
 		WaitFor(() => Ready("Menu_Battle"), 5);
 		Tap("Debug");	// the debug menu: Fever adds ten seconds, Win settles the battle
@@ -142,6 +143,9 @@ public class ResultTests : GameTest
 
 		Tap("Start");	// a replay of the last stage ends without it
 		WaitFor(() => Ready("Menu_StageSelect"), 10);
+		// Progress past the last stage is kept; the item past it leaves the last stage's data alone.
+		Assert.Equal(22, Stages.GetLatestStageID());
+		Assert.Equal(aRate, Stages.GetStage(21).EnemyAbilityRate);
 		Tap("Start");
 		WaitFor(() => BattleManager.IsBattle(), 20);
 		BattleManager.Settled(true);

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -194,6 +195,8 @@ public class TitleTests : GameTest
 		BattleTutorial.SetFinish(true);
 		DailyBonuses.SetLastBonusDate(aDay);
 		SoundManager.SetVolumeSE(0.5f);
+		CultureInfo aCulture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");	// the device's language changes between the save and the load
 		GameData.Save(true);
 		string aScoreKey = string.Format("ST_{0:000}_HighScore", aStage.GetID());
 		Assert.Equal(1234, PlayerPrefs.GetInt("Coin_Count"));
@@ -212,7 +215,9 @@ public class TitleTests : GameTest
 		BattleTutorial.SetFinish(false);
 		DailyBonuses.SetLastBonusDate(DateTime.MinValue);
 		SoundManager.SetVolumeSE(1f);
+		CultureInfo.CurrentCulture = new CultureInfo("en-US");
 		GameData.Load();
+		CultureInfo.CurrentCulture = aCulture;
 		Assert.Equal(1234, Coin.Get());
 		Assert.Equal(3, Stages.GetCurrentStageID());
 		Assert.Equal(4, Stages.GetLatestStageID());
