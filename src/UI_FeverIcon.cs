@@ -54,7 +54,7 @@ public class UI_FeverIcon : MonoBehaviour
       }
 
       // フィーバー時以外でゲージの進捗具合でアニメのスピードを変える
-      if (!float.IsNaN(rate) && rate >= 0.5f) {
+      if (rate >= 0.5f) {
         FeverIconAnimation["UI_FeverIcon_Shake"].speed = rate;
       } else {
         FeverIconAnimation["UI_FeverIcon_Shake"].speed = 0f;
