@@ -590,21 +590,21 @@ public class BattleManager : MonoBehaviour
 		
 		// マップ
 		string aPath		= string.Format ("Map/{0}", "Map");
-		Transform aResouce	= ResourceManager.Load<Transform>( aPath );
-		mMap				= SceneManager.Instantiate<Transform>( aResouce ).GetComponent<Map>();
+		Transform aResource	= ResourceManager.Load<Transform>( aPath );
+		mMap				= SceneManager.Instantiate<Transform>( aResource ).GetComponent<Map>();
 		yield return null;
 		
 		// EnemyPool
 		aPath				= string.Format ("Objects/{0}", "EnemyPool");
-		aResouce			= ResourceManager.Load<Transform>( aPath );
-		SceneManager.Instantiate( aResouce );
+		aResource			= ResourceManager.Load<Transform>( aPath );
+		SceneManager.Instantiate( aResource );
 		yield return null;
 	
 		// ドラゴンパーティ
 		aPath	= string.Format ("Objects/{0}", "DragonParty");
-		DragonParty aPartyRource = ResourceManager.Load<DragonParty>( aPath );
-		mDragonParty	= SceneManager.Instantiate( aPartyRource );
-		aPartyRource	= null;
+		DragonParty aPartyResource = ResourceManager.Load<DragonParty>( aPath );
+		mDragonParty	= SceneManager.Instantiate( aPartyResource );
+		aPartyResource	= null;
 		yield return null;
 		
 		// 配置したいドラゴンをここで
@@ -652,7 +652,7 @@ public class BattleManager : MonoBehaviour
 		yield return null;
 		
 		// リソースのチェック
-		aResouce = null;
+		aResource = null;
 
 		// チュートリアルの準備
 		if( IsTutorial() ) {
@@ -812,10 +812,10 @@ public class BattleManager : MonoBehaviour
 
 		
 		// 手前リストを参照してズーム位置変更
-		bool isZoumn = ( CameraController.GetInstance().GetZoom().magnitude == CameraZoomDefault() );
+		bool isDefaultZoom = ( CameraController.GetInstance().GetZoom().magnitude == CameraZoomDefault() );
 
 		if( 0 < mNearSideEnemy.Count ) {
-			if( isZoumn ) {
+			if( isDefaultZoom ) {
 				CameraController.GetInstance().Zoom( 3.8f, 5.0f );
 				CameraController.GetInstance().TweenMoveTo( new Vector3( 0.0f, 2.0f, 0.0f ), 0.3f, 0, iTween.EaseType.linear );
 				CameraController.GetInstance().TweenRorateTo( new Vector3( 23.0f, 0.0f, 0.0f ), 0.3f, 0, iTween.EaseType.linear );
