@@ -743,7 +743,7 @@ public class BattleManager : MonoBehaviour
 		int aStageID = Stages.GetCurrentStageID();
 
 		// Stage 999 and stages up to 20 start at zoom 1.2; all other stages start at 0.
-		if( aStageID == 999 || aStageID <= 20) {
+		if( aStageID == Stages.TUTORIAL_ID || aStageID <= 20) {
 			return 1.2f;
 		}
 		return 0;
