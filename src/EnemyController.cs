@@ -495,9 +495,9 @@ public class EnemyController : MonoBehaviour
                                 ChangeFSMState( ENEMY_STATE.DEAD );
 
                                 Vector3 tCenterOfExplosion  = transform.position;
-                                Vector3 tRandomPosiion      = new Vector3( UnityEngine.Random.Range( -0.3f, 0.3f ), 0.0f, UnityEngine.Random.Range( -0.3f, 0.3f ) );
+                                Vector3 tRandomPosition      = new Vector3( UnityEngine.Random.Range( -0.3f, 0.3f ), 0.0f, UnityEngine.Random.Range( -0.3f, 0.3f ) );
 
-                                Blow( 500.0f, tCenterOfExplosion + tRandomPosiion, 0.35f, 0.05f );
+                                Blow( 500.0f, tCenterOfExplosion + tRandomPosition, 0.35f, 0.05f );
                             }
                             else
                             {
