@@ -328,10 +328,10 @@ public class Menu_CustomDetail : ELEZ_Menu
 					Destroy(mEffectUpgrade.gameObject);
 				}
 
-				// Coins are spent, the rank raised and the status redrawn in ExcuteUpgrade;
+				// Coins are spent, the rank raised and the status redrawn in ExecuteUpgrade;
 				// GameData.Save runs only after both.
 				Coin.Add(-mUpgradeCost);
-				ExcuteUpgrade();
+				ExecuteUpgrade();
 				GameData.Save(true);
 
 				mEffectUpgrade = UI_Manager.CreateUI("Effect_Upgrade");
@@ -349,7 +349,7 @@ public class Menu_CustomDetail : ELEZ_Menu
 	/// <summary>
 	/// 強化を行う。
 	/// </summary>
-	private void ExcuteUpgrade()
+	private void ExecuteUpgrade()
 	{
 		if (mCustomType == CUSTOM_TYPE.DRAGON)
 		{
