@@ -318,7 +318,7 @@ public class Menu_CustomDetail : ELEZ_Menu
 		{
 			// Result 2 is treated as confirmation; any other result only clears the confirmation
 			// flag.
-			if (iDialog.GetResult() == 2)
+			if (iDialog.GetResult() == UI_Manager.DIALOG_YES)
 			{
 				// 強化エフェクトを消す。
 				if (mEffectUpgrade != null)

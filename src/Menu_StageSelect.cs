@@ -171,7 +171,7 @@ public class Menu_StageSelect : ELEZ_Menu
 			if (this.mIsReviewQuestion == true)
 			{
 				// Result 2 is yes, which opens the store review page.
-				if (iDialog.GetResult() == 2)
+				if (iDialog.GetResult() == UI_Manager.DIALOG_YES)
 				{
 					this.mIsReviewQuestion = false;
 					Native.OpenReviews();
