@@ -63,8 +63,8 @@ public class Menu_StageSelect : ELEZ_Menu
             StageSelects.SetEnabled(false);
             //ブリーフィング開始
             Transform prefab = ResourceManager.Load<Transform>("Objects/BriefingTutorial");
-            Transform transform = SceneManager.Instantiate<Transform>(prefab, prefab.localPosition, prefab.localRotation);
-            this.mBriefingTutorial = transform.GetComponent<BriefingTutorial>();
+            Transform tutorialTransform = SceneManager.Instantiate<Transform>(prefab, prefab.localPosition, prefab.localRotation);
+            this.mBriefingTutorial = tutorialTransform.GetComponent<BriefingTutorial>();
             prefab = null;
             this.mBriefingTutorial.Boot();
         }
@@ -292,8 +292,8 @@ public class Menu_StageSelect : ELEZ_Menu
                     {
                         //ブリーフィング開始
                         Transform prefab = ResourceManager.Load<Transform>("Objects/BriefingTutorial");
-                        Transform transform = SceneManager.Instantiate<Transform>(prefab, prefab.localPosition, prefab.localRotation);
-                        this.mBriefingTutorial = transform.GetComponent<BriefingTutorial>();
+                        Transform tutorialTransform = SceneManager.Instantiate<Transform>(prefab, prefab.localPosition, prefab.localRotation);
+                        this.mBriefingTutorial = tutorialTransform.GetComponent<BriefingTutorial>();
                         prefab = null;
                         this.mBriefingTutorial.Boot();
                     }
