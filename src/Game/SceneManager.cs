@@ -92,7 +92,7 @@ public class SceneManager : EL_Singleton<SceneManager>
 	public static void Broadcast( string iMessage, object iParameter )
 	{
 		var lSceneRoot	= GetSceneRoot();
-		var lObject		= lSceneRoot.gameObject as GameObject;
+		var lObject		= lSceneRoot.gameObject;
 		
 		lObject.BroadcastMessage( iMessage, iParameter, SendMessageOptions.DontRequireReceiver );
 		return ;
