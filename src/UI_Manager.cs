@@ -279,14 +279,14 @@ public class UI_Manager : EL_Singleton<UI_Manager>
   /// Copies the prefab's local transform under the UI root, then rescales the whole UI so the new
   /// child gets the current aspect.
   /// </summary>
-  static Transform CreateChild(Transform aResource) {
+  static Transform CreateChild(Transform iResource) {
     // 子として生成する
-    Transform inst = (Transform)GameObject.Instantiate(aResource);
-    inst.name = aResource.name;
+    Transform inst = (Transform)GameObject.Instantiate(iResource);
+    inst.name = iResource.name;
     inst.parent = sTransform;
-    inst.localPosition = aResource.localPosition;
-    inst.localRotation = aResource.localRotation;
-    inst.localScale = aResource.localScale;
+    inst.localPosition = iResource.localPosition;
+    inst.localRotation = iResource.localRotation;
+    inst.localScale = iResource.localScale;
 
     // ロード時に解像度に応じた拡縮をかける
     UI_Manager.ResolutionAdjustment();
