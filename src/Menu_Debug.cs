@@ -53,7 +53,7 @@ public class Menu_Debug : ELEZ_Menu
 	/// <summary>
 	/// バックアップしていたタイムスケール。
 	/// </summary>
-	private float m_TimeScaleBaackup;
+	private float m_TimeScaleBackup;
 
 	/// <summary>
 	/// エネミーID。
@@ -81,7 +81,7 @@ public class Menu_Debug : ELEZ_Menu
 		base.BringIn(iResumeObject);
 
 		// ゲームをポーズ
-		m_TimeScaleBaackup = Time.timeScale;
+		m_TimeScaleBackup = Time.timeScale;
 		// Pauses the game while the menu is open; the previous scale is put back in
 		// OnTerminateFinish.
 		Time.timeScale = 0.0f;
@@ -309,7 +309,7 @@ public class Menu_Debug : ELEZ_Menu
 		ExecuteTween("OnBlindDeactive", true);
 
 		// ゲームをポーズ解除、元のタイムスケールへ戻す
-		Time.timeScale = m_TimeScaleBaackup;
+		Time.timeScale = m_TimeScaleBackup;
 
 		// メニューは複数表示することがあるので
 		// スタータスの更新は子階層へ投げる。
