@@ -313,8 +313,7 @@ public class Menu_Debug : ELEZ_Menu
 
 		// メニューは複数表示することがあるので
 		// スタータスの更新は子階層へ投げる。
-		UI_Manager instance = UI_Manager.GetInstance();
-		instance.BroadcastMessage("UpdateStatus", SendMessageOptions.DontRequireReceiver);
+		UI_Manager.GetInstance().BroadcastMessage("UpdateStatus", SendMessageOptions.DontRequireReceiver);
 	}
 
 	/// <summary>
