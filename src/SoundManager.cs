@@ -217,11 +217,9 @@ public class SoundManager : EL_Singleton<SoundManager>
     private static void UpdateMasterVolume( Transform iSounds, float iVolume )
     {
         Sound[] aSounds    = iSounds.GetComponentsInChildren<Sound>();
-        // The loop variable shadows the static field; the current BGM reference is not changed
-        // here.
-        foreach( Sound sCurrentBGMSound in aSounds )
+        foreach( Sound aSound in aSounds )
         {
-            sCurrentBGMSound.SetMasterVolume( iVolume );
+            aSound.SetMasterVolume( iVolume );
         }
     }
 
@@ -230,15 +228,15 @@ public class SoundManager : EL_Singleton<SoundManager>
     /***********************************************************************/
     private static Sound Load( Transform iParent, string iResourcePath )
     {
-        Transform aObject    = GetResource<Transform>( iResourcePath );
-        if( aObject == null )    { return null; }
+        Transform aPrefab    = GetResource<Transform>( iResourcePath );
+        if( aPrefab == null )    { return null; }
 
-        Transform aTransform= (Transform)GameObject.Instantiate( aObject );
+        Transform aTransform= (Transform)GameObject.Instantiate( aPrefab );
         aTransform.parent   = iParent;
 
         // The loaded prefab reference is released once copied; the returned Sound always belongs
         // to the instance.
-        aObject             = null;
+        aPrefab             = null;
         Sound aSound        = aTransform.GetComponent<Sound>();
         if( aSound == null )
         {
