@@ -66,7 +66,7 @@ public class CameraController : MonoBehaviour
 			// Linear fade-out: with 0.5 s remaining of a 1 s quake the offset is halved. A
 			// zero-second quake gives no offset.
 			mOffset *= ( mSeconds > 0.0f ) ? ( mRemainingSeconds / mSeconds ) : 0.0f;
-			mRemainingSeconds = Mathf.Max( mRemainingSeconds - 1.0f / 30.0f, 0.0f );
+			mRemainingSeconds = Mathf.Max( mRemainingSeconds - Game.SPF, 0.0f );
 		}
 	}
 
