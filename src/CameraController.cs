@@ -287,8 +287,7 @@ public class CameraController : MonoBehaviour
 			// the zoom target. The smoothing time shrinks with higher frame rates because it is
 			// multiplied by deltaTime.
 			Vector3 velocity = Vector3.zero;
-			Vector3 zoomPos = Vector3.SmoothDamp( mZoom.localPosition, mZoomOffset, ref velocity, mZoomSmoothSeconds * Time.deltaTime );
-			mZoom.localPosition = zoomPos;
+			mZoom.localPosition = Vector3.SmoothDamp( mZoom.localPosition, mZoomOffset, ref velocity, mZoomSmoothSeconds * Time.deltaTime );
 		}
 	}
 
