@@ -60,7 +60,7 @@ public class GameData : EL_Singleton<GameData>
 
         // ドラゴン
         Dragon[] dragons = Dragons.GetDragons();
-        for(int i = 0, num = dragons.Length; i < num; ++i)
+        for(int i = 0, count = dragons.Length; i < count; ++i)
         {
             Dragon dragon               = dragons[i];
             // "{0:000}" pads the ID to three digits, so DragonID 7 reads the key
@@ -133,7 +133,7 @@ public class GameData : EL_Singleton<GameData>
 
         // ドラゴン
         Dragon[] dragons = Dragons.GetDragons();
-        for(int i = 0, num = dragons.Length; i < num; ++i)
+        for(int i = 0, count = dragons.Length; i < count; ++i)
         {
             Dragon dragon = dragons[i];
             string prefix = string.Format(PREFIX_DRAGON, dragon.DragonID);
