@@ -66,7 +66,7 @@ public class Menu_Battle : ELEZ_Menu
 
 
         // A stage ID of 999 is shown as "0". Every other ID is shown as its number.
-        string stageNumber = Stages.GetCurrentStageID()==999 ? "0": Stages.GetCurrentStageID().ToString();
+        string stageNumber = Stages.GetCurrentStageID()==Stages.TUTORIAL_ID ? "0": Stages.GetCurrentStageID().ToString();
         //イレギュラーで999が来たら0という表示にします
         Level.SetString(stageNumber);
     }
