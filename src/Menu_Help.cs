@@ -94,14 +94,14 @@ public class Menu_Help : ELEZ_Menu
 				this.mHelpPages = new GameObject[this.mCurrentHelp.Pages.Length];
 				for (int index = 0; index < this.mCurrentHelp.Pages.Length; index++)
 				{
-					Transform transform = UI_Manager.CreateUI("UI_HelpPage");
-					transform.GetComponent<UI_HelpPage>().SetPage(this.mCurrentHelp, index);
-					transform.parent = this.PageLocator.transform;
+					Transform page = UI_Manager.CreateUI("UI_HelpPage");
+					page.GetComponent<UI_HelpPage>().SetPage(this.mCurrentHelp, index);
+					page.parent = this.PageLocator.transform;
 					// Page i sits at (i + 1) screen widths right, so moving the locator left by
 					// step widths shows page step - 1, e.g. step 2 shows the page at index 1.
-					transform.localPosition = Vector3.right * (UI_Manager.BASED_RESOLUTION.x * (index + 1));
-					transform.localRotation = Quaternion.identity;
-					this.mHelpPages[index] = transform.gameObject;
+					page.localPosition = Vector3.right * (UI_Manager.BASED_RESOLUTION.x * (index + 1));
+					page.localRotation = Quaternion.identity;
+					this.mHelpPages[index] = page.gameObject;
 				}
 				UI_Manager.ResolutionAdjustment();
 				// Moves from the list at step 0 to the first page.
@@ -152,29 +152,29 @@ public class Menu_Help : ELEZ_Menu
 
 	private void PreviousStep()
 	{
-		int iStep = this.mStep - 1;
-		if (iStep < 0)
+		int step = this.mStep - 1;
+		if (step < 0)
 		{
 			this.Terminate();
 			return;
 		}
-		this.ChangeStep(iStep);
+		this.ChangeStep(step);
 	}
 
 	private void NextStep()
 	{
 		// Clamped so Next never goes past the last page.
-		int iStep = Mathf.Min(this.mStep + 1, this.mStepMax);
-		this.ChangeStep(iStep);
+		int step = Mathf.Min(this.mStep + 1, this.mStepMax);
+		this.ChangeStep(step);
 	}
 
 	private void ChangeStep(int iStep)
 	{
 		// Stops any running slide first so two MoveTo tweens never fight over the locator.
 		iTween.Stop(this.PageLocator);
-		Vector3 vector = Vector3.left * (UI_Manager.BASED_RESOLUTION.x * iStep);
+		Vector3 position = Vector3.left * (UI_Manager.BASED_RESOLUTION.x * iStep);
 		Hashtable _args = new Hashtable();
-		_args.Add("position", vector);
+		_args.Add("position", position);
 		_args.Add("time", 0.3f);
 		_args.Add("delay", 0f);
 		_args.Add("isLocal", true);
