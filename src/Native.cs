@@ -93,14 +93,14 @@ public class Native : EL_Singleton<Native>
 	protected override void Initialize()
 	{
 		//パッケージとクラス名から使用するクラスを作成
-		string		sClassName	= CombinePackage( ACTIVITY_PACKAGE, ACTIVITY_CLASS_NAME );
+		string		lClassName	= CombinePackage( ACTIVITY_PACKAGE, ACTIVITY_CLASS_NAME );
 		
 		// FindClass expects the slash-separated name built by CombinePackage, package first and
 		// class last.
-		IntPtr	lClassID		= AndroidJNI.FindClass(sClassName);	//クラスのID
+		IntPtr	lClassID		= AndroidJNI.FindClass(lClassName);	//クラスのID
 		
 		if(lClassID.Equals( IntPtr.Zero )) {
-			Debug.LogError( string.Format( "Class \"{0}\" is not found.", sClassName ) );;
+			Debug.LogError( string.Format( "Class \"{0}\" is not found.", lClassName ) );;
 			// A failed FindClass leaves a pending Java exception. Clearing it keeps later JNI
 			// calls usable, and sIsInitialize stays false.
 			AndroidJNI.ExceptionClear();
@@ -108,7 +108,7 @@ public class Native : EL_Singleton<Native>
 		}
 		
 		//Activityインスタンスのメンバ変数を取得
-		IntPtr lObjectID = AndroidJNI.GetStaticFieldID( lClassID, "sInstance", JNISignature.Class(sClassName) );	//Actibityインスタンスの識別子
+		IntPtr lObjectID = AndroidJNI.GetStaticFieldID( lClassID, "sInstance", JNISignature.Class(lClassName) );	//Actibityインスタンスの識別子
 		IntPtr lObjectData = AndroidJNI.GetStaticObjectField( lClassID, lObjectID );	//Activityインスタンス
 		// GetStaticObjectField returns a local reference. Promoting it to a global one keeps it
 		// valid after this call returns.
