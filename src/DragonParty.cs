@@ -123,11 +123,11 @@ public class DragonParty : EL_Singleton<DragonParty>
 	}
 
 
-	private Transform GetLocator(int aIndex)
+	private Transform GetLocator(int iIndex)
 	{
 		// Locator tags are 1-based with three digits, e.g. index 0 gives "DragonLocator_001"; a
 		// missing tag makes Find return null and this throws.
-		string aTag = string.Format("DragonLocator_{0:000}", aIndex + 1);
+		string aTag = string.Format("DragonLocator_{0:000}", iIndex + 1);
 		return GameObject.FindGameObjectWithTag(aTag).transform;
 	}
 
