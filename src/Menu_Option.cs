@@ -49,8 +49,8 @@ public class Menu_Option : ELEZ_Menu
 				}
 				else if (buttonAction.name == "Slider")
 				{
-					ELEZ_ButtonGroup buttonGroup2 = buttonAction as ELEZ_ButtonGroup;
-					ELEZ_ButtonAction buttonActionCaller = buttonGroup2.GetCaller();
+					ELEZ_ButtonGroup sliderGroup = buttonAction as ELEZ_ButtonGroup;
+					ELEZ_ButtonAction buttonActionCaller = sliderGroup.GetCaller();
 					// Whether a press on the bar rather than on the cursor is handled is left to
 					// the slider through this flag.
 					this.BGMSlider.StartSampling(buttonActionCaller.name != "Cursor");
@@ -74,8 +74,8 @@ public class Menu_Option : ELEZ_Menu
 				}
 				else if (buttonAction.name == "Slider")
 				{
-					ELEZ_ButtonGroup buttonGroup2 = buttonAction as ELEZ_ButtonGroup;
-					ELEZ_ButtonAction buttonActionCaller = buttonGroup2.GetCaller();
+					ELEZ_ButtonGroup sliderGroup = buttonAction as ELEZ_ButtonGroup;
+					ELEZ_ButtonAction buttonActionCaller = sliderGroup.GetCaller();
 					this.SESlider.StartSampling(buttonActionCaller.name != "Cursor");
 					// Marks an SE drag so Update can play one check sound when it ends rather than
 					// on every change.
