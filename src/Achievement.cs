@@ -44,19 +44,19 @@ public class Achievement : EL_Singleton<Achievement>
 	{
 		bool isPlus = 0 <= iCount;
 
-		int Temp = GetObliterateBitsCount();
-		SetObliterateBitsCount( Temp + iCount );
+		int OldCount = GetObliterateBitsCount();
+		SetObliterateBitsCount( OldCount + iCount );
 
-		// If Temp + iCount overflowed int, the clamp lands on the wrong end; a negative delta
+		// If OldCount + iCount overflowed int, the clamp lands on the wrong end; a negative delta
 		// after adding a positive count means overflow, so pin to MAX (and to 0 for the reverse).
-		float AdjustmentValue = GetObliterateBitsCount() - Temp;
+		float AdjustmentValue = GetObliterateBitsCount() - OldCount;
 		if( isPlus && AdjustmentValue < 0 ) {
 			SetObliterateBitsCount( MAX );
 		} else if( !isPlus && 0 < AdjustmentValue ) {
 			SetObliterateBitsCount( 0 );
 		}
 
-		return GetObliterateBitsCount() - Temp;
+		return GetObliterateBitsCount() - OldCount;
 	}
 
 	// 初期化
