@@ -23,7 +23,7 @@ public class Dragons : EL_XMLImportSingleton<Dragons> {
 		return null;
 	}
 
-	public static DragonController CreateDragon(int aIndex, int iDragonID) {
+	public static DragonController CreateDragon(int iIndex, int iDragonID) {
 		
 		// The ID is zero-padded to two digits, so ID 7 loads "Dragons/Dragon_07" and ID 123 loads
 		// "Dragons/Dragon_123".
