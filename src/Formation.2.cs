@@ -39,7 +39,7 @@ public class Formations : EL_XMLImportSingleton<Formations>
         sFormationMap = new System.Collections.Generic.Dictionary<int, Formation>();
         // A repeated ID overwrites the earlier entry, so the last formation in the list with that
         // ID wins.
-        for (int i = 0, num = FormationList.Length; i < num; ++i)
+        for (int i = 0, count = FormationList.Length; i < count; ++i)
         {
             sFormationMap[FormationList[i].ID] = FormationList[i];
         }
