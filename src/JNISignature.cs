@@ -47,13 +47,13 @@ public class JNISignature
     /// </summary>
     public static string Function(string iReturn, params string[] iArguments)
     {
-        string tmpStr = string.Empty;
+        string argumentCodes = string.Empty;
         for(int i = 0; i < iArguments.Length; ++i)
         {
-            tmpStr += iArguments[i];
+            argumentCodes += iArguments[i];
         }
 
-        return string.Format(FUNCTION, tmpStr, iReturn);
+        return string.Format(FUNCTION, argumentCodes, iReturn);
     }
     #endregion
 }
