@@ -36,7 +36,7 @@ public class Menu_DebugRender : ELEZ_Menu
 		mFrameCount = 0;
 		mLastUpdateTime = 0;
 		// The target rate shown is always 30 FPS, written as 1/30 seconds per frame.
-		FPSDefine.Text = GetFPSString(1.0f / 30.0f);
+		FPSDefine.Text = GetFPSString(Game.SPF);
 	}
 
 	private void Update()
