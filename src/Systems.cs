@@ -18,8 +18,8 @@ public class Systems : EL_Singleton<Systems>
     protected override void Initialize()
     {
         // The frame animation step is tied to this 30 fps target; change both together.
-        Application.targetFrameRate = 30;
-        EL_FrameAnimation.SetTimeStep( 1.0f / 30.0f );
+        Application.targetFrameRate = Game.FPS;
+        EL_FrameAnimation.SetTimeStep( Game.SPF );
 
         // Instantiates in SystemList order; the Priority field is not used here.
         foreach( System aSystem in SystemList )
