@@ -20,9 +20,9 @@ public class Scene_Briefing : Scene
 		yield return null;
 		
 		lPath	= string.Format( ResourcePath.FORM_OBJECT, "DragonParty" );
-		var lDragonPartyaResource	= ResourceManager.Load<DragonParty>( lPath );
-		var lDragonParty			= SceneManager.Instantiate( lDragonPartyaResource );
-		lDragonPartyaResource = null;
+		var lDragonPartyResource	= ResourceManager.Load<DragonParty>( lPath );
+		var lDragonParty			= SceneManager.Instantiate( lDragonPartyResource );
+		lDragonPartyResource = null;
 		yield return null;
 
 		// Each placement is followed by a yield, which spreads the setup over frames.
