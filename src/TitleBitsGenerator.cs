@@ -8,7 +8,7 @@ public class TitleBitsGenerator : MonoBehaviour
 {
     float mRowSeconds;
     int mRowCount;
-    int mRaneCount = 13;
+    int mLaneCount = 13;
     int mMaxRowCount = 15;
 
     /**********************************************************************/
@@ -20,7 +20,7 @@ public class TitleBitsGenerator : MonoBehaviour
 
         if( this.mRowSeconds > 1.5f )
         {
-            for( int i=0; i<this.mRaneCount; i++ )
+            for( int i=0; i<this.mLaneCount; i++ )
             {
                 EnemyController aEnemy
                     = EnemyPool.Pop( Random.Range( 1, 8 ) );
