@@ -61,9 +61,9 @@ public class UI_Area : MonoBehaviour
         ScreenArea aScreen;
         // Moves from centre-origin UI units to pixels from the bottom-left; position x 0 at base
         // 960 on 1920 pixels gives 960.
-        aScreen.Left    = (float)( aPosition.x + aBasedResolution.x * 0.5f )
+        aScreen.Left    = ( aPosition.x + aBasedResolution.x * 0.5f )
                             * ( Screen.width / aBasedResolution.x );
-        aScreen.Top     = (float)( aPosition.y + aBasedResolution.y * 0.5f )
+        aScreen.Top     = ( aPosition.y + aBasedResolution.y * 0.5f )
                             * ( Screen.height / aBasedResolution.y );
 
         switch( OriginX )
