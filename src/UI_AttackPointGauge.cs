@@ -26,14 +26,14 @@ public class UI_AttackPointGauge : MonoBehaviour
         if( this.m_TargetDragon == null ) { return false; }
         this.m_MaxValue = this.m_TargetDragon.GetAttackPoint();
 
-        Vector3 aWorldPosition = Camera.main.WorldToViewportPoint(
+        Vector3 aViewportPosition = Camera.main.WorldToViewportPoint(
             this.m_TargetDragon.transform.position );
         Vector3 aLocalPosition = this.transform.localPosition;
         // Viewport 0..1 becomes centre-origin UI units, e.g. viewport x 0.75 at base 960 gives
         // 240.
-        aLocalPosition.x = ( aWorldPosition.x - 0.5f )
+        aLocalPosition.x = ( aViewportPosition.x - 0.5f )
             * UI_Manager.BASED_RESOLUTION.x;
-        aLocalPosition.y = ( aWorldPosition.y - 0.5f )
+        aLocalPosition.y = ( aViewportPosition.y - 0.5f )
             * UI_Manager.BASED_RESOLUTION.y;
         this.transform.localPosition = aLocalPosition;
 
