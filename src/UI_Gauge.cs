@@ -34,9 +34,9 @@ public class UI_Gauge : MonoBehaviour
     float width = GetWidth(iValue);
     // Centring the bar at -(full - width)/2 keeps the left edge still; at value 0.5 and full width
     // 200 it sits at x = -50.
-    float df = (mWidth - width) * 0.5f;
+    float offset = (mWidth - width) * 0.5f;
     Vector3 pos = GaugeValue.transform.localPosition;
-    pos.x = -df;
+    pos.x = -offset;
     return pos;
   }
 
