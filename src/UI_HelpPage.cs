@@ -38,9 +38,9 @@ public class UI_HelpPage : MonoBehaviour
 
   Transform LoadImage(int iID, int iIndex) {
     // Image file numbers start at 1, so page index 0 loads number 001.
-    string name = string.Format("HelpImages/HelpImage_{0:000}_{1:000}", iID, iIndex + 1);
+    string path = string.Format("HelpImages/HelpImage_{0:000}_{1:000}", iID, iIndex + 1);
 
-    Transform asset = (Transform)Resources.Load(name, typeof(Transform));
+    Transform asset = (Transform)Resources.Load(path, typeof(Transform));
     Transform instance = (Transform)Instantiate(asset);
     instance.parent = ImageLocator;
     instance.localPosition = Vector3.zero;
