@@ -26,7 +26,7 @@ public class UI_Loading : MonoBehaviour
         MeshFilter[] filters = inst.GetComponentsInChildren<MeshFilter>();
         foreach (MeshFilter filter in filters) {
           // Moves only the objects holding a mesh onto layer 14.
-          filter.gameObject.layer = 14;
+          filter.gameObject.layer = (int)Game.Layer.UI_IGNORE_RAYCAST;
         }
 
         // Each thrown enemy is destroyed after 3 seconds, so repeated touches do not pile up.
