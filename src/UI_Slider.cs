@@ -23,14 +23,14 @@ public class UI_Slider : MonoBehaviour {
 	
 	public	void		StartSampling ( bool iIsAbsolute ) {
 							if ( IsSampling() == true ) return;
-							EL_InputManager.Touch mTouch = new EL_InputManager.Touch();
-							if ( EL_InputManager.GetTouch( out mTouch ) == false ) return;
+							EL_InputManager.Touch aTouch = new EL_InputManager.Touch();
+							if ( EL_InputManager.GetTouch( out aTouch ) == false ) return;
 							if ( iIsAbsolute == true ) {
-								Vector2 mResolution = UI_Manager.BASED_RESOLUTION;
-								float mPosition = (mTouch.position.x - Screen.width*0.5f) * (mResolution.x/Screen.width);
+								Vector2 aResolution = UI_Manager.BASED_RESOLUTION;
+								float aPosition = (aTouch.position.x - Screen.width*0.5f) * (aResolution.x/Screen.width);
 								// Converts the touch to a gauge fraction; out-of-range results are
 								// clamped by SetValue.
-								mSamplingValue = (mPosition - (transform.position.x + Gauge.GetStart().x))/Gauge.GetLength(1.0f);
+								mSamplingValue = (aPosition - (transform.position.x + Gauge.GetStart().x))/Gauge.GetLength(1.0f);
 								SetValue(mSamplingValue);
 							}
 							else {
@@ -38,7 +38,7 @@ public class UI_Slider : MonoBehaviour {
 								// the finger's offset only.
 								mSamplingValue = mValue;
 							}
-							mSamplingPoint = mTouch.position;
+							mSamplingPoint = aTouch.position;
 							enabled		= true;
 						}
 
@@ -57,28 +57,28 @@ public class UI_Slider : MonoBehaviour {
 			}
 	
 	void	Update () {
-				EL_InputManager.Touch mTouch = new EL_InputManager.Touch();
-				if ( EL_InputManager.GetTouch ( out mTouch ) == false ) {
+				EL_InputManager.Touch aTouch = new EL_InputManager.Touch();
+				if ( EL_InputManager.GetTouch ( out aTouch ) == false ) {
 					// Touch released: stop sampling by disabling this component.
 					enabled = false;
 					return;
 				}
-				if ( mTouch.phase != TouchPhase.Moved  && mTouch.phase != TouchPhase.Stationary ) return;
+				if ( aTouch.phase != TouchPhase.Moved  && aTouch.phase != TouchPhase.Stationary ) return;
 				
-				float	mLocation		= mTouch.position.x - mSamplingPoint.x;
+				float	aLocation		= aTouch.position.x - mSamplingPoint.x;
 				// Offset is measured from the start point, not the previous frame, so it does not
 				// accumulate drift.
-				float	mSubValue		= mLocation/Gauge.GetLength(1.0f);
-				SetValue ( Mathf.Clamp ( mSamplingValue + mSubValue, 0.0f, 1.0f ) );
+				float	aSubValue		= aLocation/Gauge.GetLength(1.0f);
+				SetValue ( Mathf.Clamp ( mSamplingValue + aSubValue, 0.0f, 1.0f ) );
 			}
 
 	//-------------------------------------------------------------------	
 	void	UpdateStatus() {
 				Gauge.SetValue ( mValue );
-				Vector3	mSliderPosition = Slider.localPosition;
+				Vector3	aSliderPosition = Slider.localPosition;
 				// Knob follows the gauge's end, so the gauge must be updated first.
-				mSliderPosition.x	= Gauge.GetEnd().x;
-				Slider.localPosition	= mSliderPosition;
+				aSliderPosition.x	= Gauge.GetEnd().x;
+				Slider.localPosition	= aSliderPosition;
 			}
 	
 	float		mValue;
