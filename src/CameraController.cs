@@ -66,7 +66,7 @@ public class CameraController : MonoBehaviour
 			// Linear fade-out: with 0.5 s remaining of a 1 s quake the offset is halved. A
 			// zero-second quake gives no offset.
 			mOffset *= ( mSeconds > 0.0f ) ? ( mRemainingSeconds / mSeconds ) : 0.0f;
-			mRemainingSeconds = Mathf.Max( mRemainingSeconds - 1.0f / 30.0f, 0.0f );
+			mRemainingSeconds = Mathf.Max( mRemainingSeconds - Game.SPF, 0.0f );
 		}
 	}
 
@@ -287,8 +287,7 @@ public class CameraController : MonoBehaviour
 			// the zoom target. The smoothing time shrinks with higher frame rates because it is
 			// multiplied by deltaTime.
 			Vector3 velocity = Vector3.zero;
-			Vector3 zoomPos = Vector3.SmoothDamp( mZoom.localPosition, mZoomOffset, ref velocity, mZoomSmoothSeconds * Time.deltaTime );
-			mZoom.localPosition = zoomPos;
+			mZoom.localPosition = Vector3.SmoothDamp( mZoom.localPosition, mZoomOffset, ref velocity, mZoomSmoothSeconds * Time.deltaTime );
 		}
 	}
 
