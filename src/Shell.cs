@@ -103,7 +103,7 @@ public class Shell : MonoBehaviour
 	{
 		//敵に接触したら、落下
 		//敵レイヤー
-		if( iOther.gameObject.layer == 9 ) {
+		if( iOther.gameObject.layer == (int)Game.Layer.ENEMY ) {
 			// Layer 9 is handled as an enemy. The shell is not destroyed here and keeps existing;
 			// the object must have an EnemyController.
 			var aEnemyController = iOther.gameObject.GetComponent<EnemyController>();
