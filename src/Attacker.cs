@@ -49,7 +49,7 @@ public class Attacker : MonoBehaviour
 		// メニュー同士のとき攻撃はキャンセル、その他で当たってたら判定の対象に入る。	
 		if( !UI_Manager.IsBetweenUI( iTouchPosition ) && Physics.Raycast( aRay, out aHit, float.PositiveInfinity, Game.GetLayerMask( Game.Layer.GROUND ) ) ) {
 			// 地面に当たって当たったオブジェクトのレイヤーが地面なら放射する。
-			if( aHit.collider.gameObject.layer == 8 ) {
+			if( aHit.collider.gameObject.layer == (int)Game.Layer.GROUND ) {
 				// Returns whatever the active dragon's Firing reports, e.g. false if it cannot
 				// fire yet.
 				return BattleManager.GetDragonParty().GetAcctiveDragon().Firing( aHit.point );
