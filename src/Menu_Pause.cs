@@ -89,7 +89,7 @@ public class Menu_Pause : ELEZ_Menu
 		if (this.mIsQuestionRestart)
 		{
 			// A dialog result of 2 confirms; any other result cancels and frees the buttons again.
-			if (iDialog.GetResult() == 2)
+			if (iDialog.GetResult() == UI_Manager.DIALOG_YES)
 			{
 				BattleManager.Restart();
 				this.Terminate();
@@ -102,7 +102,7 @@ public class Menu_Pause : ELEZ_Menu
 		}
 		if (this.mIsQuestionQuit)
 		{
-			if (iDialog.GetResult() == 2)
+			if (iDialog.GetResult() == UI_Manager.DIALOG_YES)
 			{
 				BattleManager.Exit();
 				this.Terminate();
