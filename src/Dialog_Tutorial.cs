@@ -99,7 +99,7 @@ public class Dialog_Tutorial : ELEZ_Menu
 		}
 		else
 		{
-			mSeconds += 1.0f / 30.0f;
+			mSeconds += Game.SPF;
 		}
 	}
 }
