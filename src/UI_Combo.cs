@@ -41,53 +41,53 @@ public class UI_Combo : MonoBehaviour
       Combo.Hide(false);
       Count.SetActiveRecursively(true);
 
-      int val = ComboCounter.GetCount();
-      mNumberAnimation.SetValue(val, false);
+      int comboCount = ComboCounter.GetCount();
+      mNumberAnimation.SetValue(comboCount, false);
 
       // Base scale 0.55 grows per band of ten, e.g. a count of 35 gives 0.55 + 0.14 = 0.69; a
       // count of 0 matches no band and keeps the previous step.
       float size = 0.55f;
-      if (1 <= val && val < 10) {
+      if (1 <= comboCount && comboCount < 10) {
         size += 0f;
         mComboStep = 1;
 
-      } else if (10 <= val && val < 20) {
+      } else if (10 <= comboCount && comboCount < 20) {
         size += 0.1f;
         mComboStep = 2;
 
-      } else if (20 <= val && val < 30) {
+      } else if (20 <= comboCount && comboCount < 30) {
         size += 0.12f;
         mComboStep = 3;
 
-      } else if (30 <= val && val < 40) {
+      } else if (30 <= comboCount && comboCount < 40) {
         size += 0.14f;
         mComboStep = 4;
 
-      } else if (40 <= val && val < 50) {
+      } else if (40 <= comboCount && comboCount < 50) {
         size += 0.16f;
         mComboStep = 5;
 
-      } else if (50 <= val && val < 60) {
+      } else if (50 <= comboCount && comboCount < 60) {
         size += 0.18f;
         mComboStep = 6;
 
-      } else if (60 <= val && val < 70) {
+      } else if (60 <= comboCount && comboCount < 70) {
         size += 0.2f;
         mComboStep = 7;
 
-      } else if (70 <= val && val < 80) {
+      } else if (70 <= comboCount && comboCount < 80) {
         size += 0.22f;
         mComboStep = 8;
 
-      } else if (80 <= val && val < 90) {
+      } else if (80 <= comboCount && comboCount < 90) {
         size += 0.24f;
         mComboStep = 9;
 
-      } else if (90 <= val && val < 100) {
+      } else if (90 <= comboCount && comboCount < 100) {
         size += 0.26f;
         mComboStep = 10;
 
-      } else if (100 <= val) {
+      } else if (100 <= comboCount) {
         size += 0.28f;
         mComboStep = 11;
       }
