@@ -52,7 +52,7 @@ public class Attacker : MonoBehaviour
 			if( aHit.collider.gameObject.layer == (int)Game.Layer.GROUND ) {
 				// Returns whatever the active dragon's Firing reports, e.g. false if it cannot
 				// fire yet.
-				return BattleManager.GetDragonParty().GetAcctiveDragon().Firing( aHit.point );
+				return BattleManager.GetDragonParty().GetActiveDragon().Firing( aHit.point );
 			}
 		}
 

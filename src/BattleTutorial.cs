@@ -253,7 +253,7 @@ public class BattleTutorial : MonoBehaviour
 			EL_Singleton<DragonParty>.GetInstance().SetPause(false);
 			// Only the dragon party is unpaused here, so the tutorial moves on only once the
 			// player switches to the ACID-element dragon.
-			while(EL_Singleton<DragonParty>.GetInstance().GetAcctiveDragon().GetParam().Element != Dragon.ELEMENT.ACID)
+			while(EL_Singleton<DragonParty>.GetInstance().GetActiveDragon().GetParam().Element != Dragon.ELEMENT.ACID)
 			{
 				yield return null;
 			}

@@ -7,7 +7,7 @@ public class DragonParty : EL_Singleton<DragonParty>
 
 	private static Transform[] sDragonLocators;
 	private static DragonController[] sDragons;
-	private static DragonController sAcctiveDragon;
+	private static DragonController sActiveDragon;
     private Menu_Battle mBattleMenu;
     private Transform mActiveCursor;
     private bool mIsPause;
@@ -22,28 +22,28 @@ public class DragonParty : EL_Singleton<DragonParty>
     public void SetActiveDragon(DragonController iDragon, bool iIsChangeMotion)
     {
         // 以前のドラゴン待機モーションに戻す
-        if(iIsChangeMotion == true && sAcctiveDragon != null)
+        if(iIsChangeMotion == true && sActiveDragon != null)
         {
-            var aAnim = sAcctiveDragon.GetComponentInChildren<Animation>();
+            var aAnim = sActiveDragon.GetComponentInChildren<Animation>();
             string aMotionKey = ComboCounter.IsFever() ? "fever000" : "Idling000";
             aAnim.CrossFade(aMotionKey, 0.6f);
         }
-        sAcctiveDragon = iDragon;
+        sActiveDragon = iDragon;
 
         if(iIsChangeMotion)
         {
             // モーション変更
-            var aAnim = sAcctiveDragon.GetComponentInChildren<Animation>();
+            var aAnim = sActiveDragon.GetComponentInChildren<Animation>();
             aAnim.CrossFade("Idling001", 0.9f);
 
 
             // Places the selection cursor 3 units above the chosen dragon.
-            this.mActiveCursor.position = sAcctiveDragon.transform.position + (Vector3.up * 3.0f);
+            this.mActiveCursor.position = sActiveDragon.transform.position + (Vector3.up * 3.0f);
         }
     }
 
 
-	public DragonController GetAcctiveDragon() { return sAcctiveDragon; }
+	public DragonController GetActiveDragon() { return sActiveDragon; }
 
 
 	public DragonController[] GetDragons() { return sDragons; }
@@ -74,7 +74,7 @@ public class DragonParty : EL_Singleton<DragonParty>
     {
 		for(int i = 0, n = sDragons.Length; i < n; i++)
 		{
-            if(sDragons[i] != null && sDragons[i] != sAcctiveDragon)
+            if(sDragons[i] != null && sDragons[i] != sActiveDragon)
             {
                 var aAnim = sDragons[i].GetComponentInChildren<Animation>();
                 if(aAnim == null) { continue; }
@@ -174,7 +174,7 @@ public class DragonParty : EL_Singleton<DragonParty>
 
 		sDragons = new DragonController[3];
 
-		sAcctiveDragon = null;
+		sActiveDragon = null;
 		this.mIsPause = false;
 	}
 }

@@ -20,7 +20,7 @@ public class UI_Gear : MonoBehaviour
       return;
     }
 
-    DragonController dragon = DragonParty.GetInstance().GetAcctiveDragon();
+    DragonController dragon = DragonParty.GetInstance().GetActiveDragon();
     if (dragon != null) {
       // Checked only on element change, so the animation is not restarted every frame.
       if (mActiveElement != dragon.GetParam().Element) {

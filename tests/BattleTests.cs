@@ -70,7 +70,7 @@ public class BattleTests : GameTest
 		Wait(0.1f);
 		EnemyController aEnemy = Assert.Single(Enemies());
 		WaitFor(() => aEnemy.GetState() == ENEMY_STATE.ATTACK, 8);
-		DragonController aDragon = BattleManager.GetDragonParty().GetAcctiveDragon();
+		DragonController aDragon = BattleManager.GetDragonParty().GetActiveDragon();
 		Assert.Equal(Dragon.ELEMENT.FIRE, aDragon.GetParam().Element);
 		TapAt(aEnemy.transform.position);
 		Assert.InRange(aDragon.GetRemainingAttackPoint(), 40, 41);
@@ -101,7 +101,7 @@ public class BattleTests : GameTest
 		Wait(0.1f);
 		Assert.True(ComboCounter.IsFever());
 		Assert.Contains(Host.Objects(), o => o.name.StartsWith("Effect_Fever"));
-		DragonController aDragon = BattleManager.GetDragonParty().GetAcctiveDragon();
+		DragonController aDragon = BattleManager.GetDragonParty().GetActiveDragon();
 		Assert.All(BattleManager.GetDragonParty().GetDragons().Where(d => d != aDragon), d => Assert.True(d.GetComponent<Animation>().IsPlaying("fever000")));
 		// In the fever a shot costs no attack points.
 		float aPoint = aDragon.GetRemainingAttackPoint();
@@ -118,7 +118,7 @@ public class BattleTests : GameTest
 		EnemyController aEnemy = Assert.Single(Enemies());
 		DragonParty aParty = BattleManager.GetDragonParty();
 		TapAt(new Vector3(0, 2.5f, -1.5f));
-		Assert.Equal(Dragon.ELEMENT.ICE, aParty.GetAcctiveDragon().GetParam().Element);
+		Assert.Equal(Dragon.ELEMENT.ICE, aParty.GetActiveDragon().GetParam().Element);
 		Assert.Equal(new Vector3(0, 5, -1.5f), Host.Objects().Single(o => o.name.StartsWith("ActiveCursor")).transform.position);
 		Wait(1);
 		// Aimed where the walker will be when the lobbed shot lands.
@@ -134,7 +134,7 @@ public class BattleTests : GameTest
 		Assert.Equal(1, aEnemy.GetSlowRate());
 
 		TapAt(new Vector3(1.5f, 2.5f, -1.5f));
-		Assert.Equal(Dragon.ELEMENT.ACID, aParty.GetAcctiveDragon().GetParam().Element);
+		Assert.Equal(Dragon.ELEMENT.ACID, aParty.GetActiveDragon().GetParam().Element);
 		WaitFor(() => Enemies().Count(e => e.GetState() == ENEMY_STATE.ATTACK) == 3, 15);
 		EnemyController[] aGroup = Enemies().Where(e => e != aEnemy).ToArray();
 		TapAt(aGroup.Aggregate(Vector3.zero, (a, e) => a + e.transform.position) / 3);

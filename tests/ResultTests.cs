@@ -196,7 +196,7 @@ public class ResultTests : GameTest
 		Assert.True(IsBoot("Menu_StageSelect") && !IsBoot("Menu_Option"), Screen());
 	}
 
-	static Dragon.ELEMENT Active() { return BattleManager.GetDragonParty().GetAcctiveDragon().GetParam().Element; }
+	static Dragon.ELEMENT Active() { return BattleManager.GetDragonParty().GetActiveDragon().GetParam().Element; }
 
 	// Taps the dragons on the tower until the acid one is active.
 	static void TapAcidDragon()
