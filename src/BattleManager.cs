@@ -218,7 +218,7 @@ public class BattleManager : MonoBehaviour
 		// カメラ位置初期化
 		CameraController.GetInstance().Zoom( CameraZoomDefault(), 0 );
 		CameraController.GetInstance().TweenMoveTo( new Vector3( 0.0f, 0.0f, 0.0f ), 0.001f, 0, iTween.EaseType.linear );
-		CameraController.GetInstance().TweenRorateTo( new Vector3( 13.0f, 0.0f, 0.0f ), 0.001f, 0, iTween.EaseType.linear );
+		CameraController.GetInstance().TweenRotateTo( new Vector3( 13.0f, 0.0f, 0.0f ), 0.001f, 0, iTween.EaseType.linear );
 		sInstance.mBattleMenu.Terminate( sInstance.gameObject );
 	}
 	
@@ -818,13 +818,13 @@ public class BattleManager : MonoBehaviour
 			if( isDefaultZoom ) {
 				CameraController.GetInstance().Zoom( 3.8f, 5.0f );
 				CameraController.GetInstance().TweenMoveTo( new Vector3( 0.0f, 2.0f, 0.0f ), 0.3f, 0, iTween.EaseType.linear );
-				CameraController.GetInstance().TweenRorateTo( new Vector3( 23.0f, 0.0f, 0.0f ), 0.3f, 0, iTween.EaseType.linear );
+				CameraController.GetInstance().TweenRotateTo( new Vector3( 23.0f, 0.0f, 0.0f ), 0.3f, 0, iTween.EaseType.linear );
 			}
 		} else {		
 			if( CameraController.GetInstance().GetZoom().magnitude > CameraZoomDefault() ) {
 				CameraController.GetInstance().Zoom( CameraZoomDefault(), 7.0f );
 				CameraController.GetInstance().TweenMoveTo( new Vector3( 0.0f, 0.0f, 0.0f ), 0.3f, 0, iTween.EaseType.linear );
-				CameraController.GetInstance().TweenRorateTo( new Vector3( 13.0f, 0.0f, 0.0f ), 0.3f, 0, iTween.EaseType.linear );
+				CameraController.GetInstance().TweenRotateTo( new Vector3( 13.0f, 0.0f, 0.0f ), 0.3f, 0, iTween.EaseType.linear );
 			}
 		}
 		mNearSideEnemy.RemoveAll( EndNearSide );

@@ -196,7 +196,7 @@ public class CameraController : MonoBehaviour
 		iTween.MoveTo( mDefaultTrace.gameObject, lPositionHash );
 	}
 
-	public void TweenRorateTo( Vector3 iToRotation, float iTime, float iDelay, iTween.EaseType iEaseType )
+	public void TweenRotateTo( Vector3 iToRotation, float iTime, float iDelay, iTween.EaseType iEaseType )
 	{
 		iTween.Stop( mCameraAxisOfRotation.gameObject );
 		Hashtable lRotationHash = iTween.Hash();
