@@ -419,7 +419,7 @@ public class BattleManager : MonoBehaviour
 	/// <summary>
 	/// 新記録か？
 	/// </summary>
-	public static bool IsNewRecode()
+	public static bool IsNewRecord()
 	{
 		return sInstance != null ? sInstance.mIsNewRecord : false;
 	}

@@ -141,7 +141,7 @@ public class Menu_Result_Win : ELEZ_Menu
         }
         this.AcquiredCoin.SetValue(BattleManager.GetAcquiredCoin(), true);
         yield return new WaitForSeconds(0.2f);
-        if (BattleManager.IsNewRecode())
+        if (BattleManager.IsNewRecord())
         {
             this.NewRecordAnimation.Play();
         }

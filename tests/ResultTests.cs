@@ -63,7 +63,7 @@ public class ResultTests : GameTest
 		Assert.True(Shows("Score", aScore) && Shows("Total", aTotal.ToString("N0")) && Shows("AcquiredCoin", aScore), Screen());
 		Assert.True(Shows("MaxCombo", ComboCounter.GetMaxComboCount()) && Shows("HitPointBonus", BattleManager.GetHitpointBonus()));
 
-		Assert.True(BattleManager.IsNewRecode());
+		Assert.True(BattleManager.IsNewRecord());
 		Assert.True(aWin.NewRecordAnimation.isPlaying);
 		Stage aStage = Stages.GetStage(1);
 		Assert.Equal(3, aStage.GetScoreRank());	// stage 1 ranks 3 from 90
@@ -260,7 +260,7 @@ public class ResultTests : GameTest
 		Assert.Equal(500, Coin.Get());
 		Assert.Equal(0f, Coin.GetPoolCount());
 		Assert.Equal(3, Stages.GetLatestStageID());
-		Assert.False(BattleManager.IsNewRecode());
+		Assert.False(BattleManager.IsNewRecord());
 		Assert.Equal(1, Stages.GetStage(1).GetScoreRank());
 		Assert.Equal(1, PlayerPrefs.GetInt("ST_001_ScoreRank"));
 		Assert.Equal(500, PlayerPrefs.GetInt("Coin_Count"));
