@@ -27,20 +27,20 @@ public class Cannon : MonoBehaviour
 	}
 
 	// 指定した座標に弾を撃つ
-	public bool Firing ( Transform iShell, Vector3 iTergetPosition )
+	public bool Firing ( Transform iShell, Vector3 iTargetPosition )
 	{
 		//--- パラメータ初期化 ---
 		Muzzle.position = m_MuzzleLocator.position;
 
 		//--- 狙いを定める（ターゲットの方を向く） ---
-		Muzzle.LookAt( iTergetPosition );
+		Muzzle.LookAt( iTargetPosition );
 		iShell.position = Muzzle.position;
 		iShell.rotation = Muzzle.rotation;
 
 		//--- 空気抵抗なしの射角を計算 ---
 		// ideal angle (where air resistance == 0)
 		// r = {( V^2 ± sqrt( V^4 + gV^2(gx^2 + 2yV^2) ) ) / ( gx )}.Atan();
-		float lShootAngle = GetShootAngle( Muzzle.position, iTergetPosition ) * Mathf.Rad2Deg;
+		float lShootAngle = GetShootAngle( Muzzle.position, iTargetPosition ) * Mathf.Rad2Deg;
 		// Angles are in degrees after conversion. Negative solutions are clamped to a horizontal
 		// shot.
 		lShootAngle = Mathf.Clamp( lShootAngle, 0.0f, 90.0f );

@@ -33,10 +33,10 @@ public class DragonController : MonoBehaviour
 	private float m_RemainingAttackPoint;
 
 
-	private bool m_IsAattacking;
+	private bool m_IsAttacking;
 
 
-	private bool m_IsAattackEnd;
+	private bool m_IsAttackEnd;
 
 
 	public float GetRemainingAttackPoint() { return this.m_RemainingAttackPoint; }
@@ -78,7 +78,7 @@ public class DragonController : MonoBehaviour
 	}
 
 
-	public bool Firing(Vector3 iTergetPosition)
+	public bool Firing(Vector3 iTargetPosition)
 	{
 		// 攻撃可能か否か？
 		if(this.IsPossibleAttack() == false) { return false; }
@@ -105,21 +105,21 @@ public class DragonController : MonoBehaviour
 		aAttackResource = null;
 
 		Shell aShell = aAttack.GetComponent<Shell>();
-		aShell.SetTargetPosition(iTergetPosition);										// ターゲットポジション設定
+		aShell.SetTargetPosition(iTargetPosition);										// ターゲットポジション設定
 		aShell.SetAttackPower(this.m_Param.GetAttackPower());								// 攻撃力設定
 		aShell.SetAttackRange(this.m_Param.GetAttackRange());								// 攻撃範囲設定
         aShell.SetExplosionLevel(this.m_Param.GetCurrentCustomRank());                      // 爆発レベル 
-		this.m_Cannon.Firing(aAttack, iTergetPosition);										// 砲台
+		this.m_Cannon.Firing(aAttack, iTargetPosition);										// 砲台
 
 		// The fire motion starts only on the first shot of a press; later shots keep the blend
 		// that Update drives from the touch phase.
-		if(this.m_IsAattacking == false)
+		if(this.m_IsAttacking == false)
 		{
 			// 攻撃モーション
 			this.m_Animation.CrossFade("fire000", 0.2f);
 		}
 
-		this.m_IsAattacking = true;
+		this.m_IsAttacking = true;
 
 		return true;
 	}
@@ -147,7 +147,7 @@ public class DragonController : MonoBehaviour
 		EL_InputManager.Touch aTouch = default(EL_InputManager.Touch);
 		// Motion follows the touch only while a press is firing; on release the end flag waits for
 		// fire000 to finish before going back to idling.
-		if((this.m_IsAattacking == true) && (EL_InputManager.GetTouch(out aTouch) == true))
+		if((this.m_IsAttacking == true) && (EL_InputManager.GetTouch(out aTouch) == true))
 		{
 			if(aTouch.phase == TouchPhase.Began)
 			{
@@ -162,15 +162,15 @@ public class DragonController : MonoBehaviour
 			if(aTouch.phase == TouchPhase.Ended)
 			{
 				this.m_Animation.Blend("fire002", 0.2f, 0.3f);
-				this.m_IsAattacking = false;
-				this.m_IsAattackEnd = true;
+				this.m_IsAttacking = false;
+				this.m_IsAttackEnd = true;
 			}
 		}
 
 		//分解モーションが終了したら
-		if( m_IsAattackEnd && !m_Animation.IsPlaying("fire000") )
+		if( m_IsAttackEnd && !m_Animation.IsPlaying("fire000") )
 		{
-			this.m_IsAattackEnd = false;
+			this.m_IsAttackEnd = false;
 			this.m_Animation.CrossFade("Idling001", 0.5f);
 		}
 
@@ -206,7 +206,7 @@ public class DragonController : MonoBehaviour
       this.m_AttackPoint = 0.0f;
       this.m_RemainingAttackPoint = 0.0f;
 
-      this.m_IsAattacking = false;
-      this.m_IsAattackEnd = false;
+      this.m_IsAttacking = false;
+      this.m_IsAttackEnd = false;
 	}
 }
