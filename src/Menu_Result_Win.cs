@@ -56,7 +56,7 @@ public class Menu_Result_Win : ELEZ_Menu
 		this.MaxCombo.Text = ComboCounter.GetMaxComboCount().ToString();
 		// Remaining hit points as a whole percentage, never below 0, e.g. 37 of 50 gives 74%.
 		this.HitPoint.Text = ((int)Mathf.Max((BattleManager.GetHitPoint() / Tower.GetHitPoint()) * 100.0f, 0.0f)).ToString() + "%";
-		this.StartCoroutine(this.ResultProsessWin());
+		this.StartCoroutine(this.ResultProcessWin());
 	}
 
 	public override void OnButtonPressed(ELEZ_ButtonAction iButton)
@@ -85,7 +85,7 @@ public class Menu_Result_Win : ELEZ_Menu
 		}
 	}
 
-    private IEnumerator ResultProsessWin()
+    private IEnumerator ResultProcessWin()
     {
         mResultIndex = 0;
         Transform aEffectVictory = UI_Manager.CreateUI("Effect_Victory");
