@@ -200,8 +200,6 @@ public class CameraController : MonoBehaviour
 	{
 		iTween.Stop( mCameraAxisOfRotation.gameObject );
 		Hashtable lRotationHash = iTween.Hash();
-
-		lRotationHash   = iTween.Hash();
 		lRotationHash.Add( "rotation", iToRotation );
 		lRotationHash.Add( "time"    , iTime );
 		lRotationHash.Add( "delay"   , iDelay );
